@@ -1,0 +1,16 @@
+// データ自動生成ツールを使用して自動生成された
+public class SCRIPT_EXPRESSION_TYPE	
+{
+	/// <summary>
+	/// カラムのIndex.
+	/// </summary>
+	public enum COLUMN
+	{
+		/// <summary>
+		/// id
+		/// </summary>
+		id = 0,
+		
+	}
+	
+}

@@ -19,6 +19,8 @@ public class ActiveCamera : UnitygramBase
 	public GameObject mainscene;
 	public GameObject picturepreview;
 	public GameObject savelog;
+	public GameObject locked;
+	public GameObject uvscrolle;
 
 	[SerializeField]
 	private CaptureAndSave captureandsave;
@@ -39,6 +41,9 @@ public class ActiveCamera : UnitygramBase
 	public RawImage fakepreview;
 
 	public static bool previewmode;
+
+	//撮影画像
+	private Texture2D preview_image;
 
 	#endregion
 

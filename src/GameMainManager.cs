@@ -72,14 +72,14 @@ public class GameMainManager : MonoBehaviour
         }
 
 		//今日から過去30日間の期間を回す
-		int now_day = SingletonMonoBehaviour<Core>.I.App.GetNowDate();
-		int last_day = SingletonMonoBehaviour<Core>.I.App.user.LastTime.Day;
+		int now_day = DateTime.Now.Day;
+		int last_day = SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.Day;
 		// Only the day-of-month of LastTime is used, so e.g. now 3 and last 28 gives -25, which
 		// still takes the short branch and runs the loop zero times.
 		int day_diff = now_day - last_day;
 		if (day_diff < 30) {
 			for (int i = day_diff; i >= 0; i--) {
-				DateTime day = SingletonMonoBehaviour<Core>.I.App.user.LastTime.AddDays ((double)i);
+				DateTime day = SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.AddDays ((double)i);
 				AreaData area = AreaData.GetSelectDateAreaData(SingletonMonoBehaviour<Core>.I.App.GetIntDate(day.AddDays(WAIT_STEP * i))) [(int)SingletonMonoBehaviour<Core>.I.App.user.nowArea];
 				foreach (var inst in InstList.Select((inst, idx) => new {inst,idx})) {
 					inst.inst.Initialize (inst.idx, (AppDefine.AreaPos)SingletonMonoBehaviour<Core>.I.App.user.nowArea, mode);

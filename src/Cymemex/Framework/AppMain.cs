@@ -182,10 +182,18 @@ namespace Cymemex.Framework
         /// </summary>
         public AppDefine.Date GetNowDate()
         {
+            return GetIntDate(System.DateTime.Now);
+        }
+
+        /// <summary>
+        /// 指定時刻がどっちか（AppDefine.Date）
+        /// </summary>
+        public AppDefine.Date GetIntDate(System.DateTime time)
+        {
             // Returns None only if no range below matches the time string.
             var date = AppDefine.Date.None;
-            // 現在の時刻を取得
-            var now = System.DateTime.Now.ToString("HH:mm:ss");
+            // 指定時刻を取得
+            var now = time.ToString("HH:mm:ss");
 
             // 朝 6～15 昼 15～19 夜19～6
             if (now.CompareTo("06:00:00") >= 0 && now.CompareTo("14:59:59") <= 0)

@@ -34,8 +34,8 @@ namespace Cymemex.Framework
         public SeManager Se { get; private set; }
         public LoopSeManager LoopSe { get; private set; }
         [SerializeField]
-        public Purchaser purchaserPrefab;
-        public Purchaser PurchaserManager { get; private set; }
+        public InAppPurchaseManager purchaserPrefab;
+        public InAppPurchaseManager PurchaserManager { get; private set; }
         [SerializeField]
         public LoadingManager loadingPrefab;
         public LoadingManager loadingManager { get; private set; }

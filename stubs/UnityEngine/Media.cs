@@ -1,0 +1,289 @@
+// Engine stand-in (not Unity): textures (pixels kept, real PNG via BigGustave), audio (state kept, no
+// output), the mixer (float parameters kept), cameras, GUI (draws nothing) and WWW (real HTTP).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public class Texture2D : Texture
+    {
+        Color32[] pixels;
+        public TextureFormat format { get; private set; }
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        {
+            this.width = width; this.height = height; this.format = format;
+            pixels = new Color32[width * height];
+        }
+        public static Texture2D whiteTexture
+        {
+            get { var t = new Texture2D(4, 4); var c = new Color32[16]; for (int i = 0; i < 16; i++) c[i] = new Color32(255, 255, 255, 255); t.SetPixels32(c); return t; }
+        }
+        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
+        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
+        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
+        public void SetPixels32(Color32[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
+        public Color[] GetPixels() { return Array.ConvertAll(pixels, p => (Color)p); }
+        public Color[] GetPixels(int x, int y, int w, int h)
+        {
+            var r = new Color[w * h];
+            for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = pixels[(y + j) * width + x + i];
+            return r;
+        }
+        public void SetPixels(Color[] c) { for (int i = 0; i < pixels.Length && i < c.Length; i++) pixels[i] = c[i]; }
+        public void SetPixels(int x, int y, int w, int h, Color[] c)
+        {
+            for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) pixels[(y + j) * width + x + i] = c[j * w + i];
+        }
+        public void Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; }
+        public void Apply() { }
+        /// <summary>Reads a blank screen: the area becomes opaque black.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int j = 0; j < (int)source.height && destY + j < height; j++)
+                for (int i = 0; i < (int)source.width && destX + i < width; i++) pixels[(destY + j) * width + destX + i] = new Color32(0, 0, 0, 255);
+        }
+        public byte[] EncodeToPNG()
+        {
+            var b = BigGustave.PngBuilder.Create(width, height, true);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                {
+                    var p = pixels[(height - 1 - y) * width + x];
+                    b.SetPixel(new BigGustave.Pixel(p.r, p.g, p.b, p.a, false), x, y);
+                }
+            return b.Save();
+        }
+        public bool LoadImage(byte[] data)
+        {
+            var png = BigGustave.Png.Open(data);
+            Resize(png.Width, png.Height);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++) { var p = png.GetPixel(x, y); pixels[(height - 1 - y) * width + x] = new Color32(p.R, p.G, p.B, p.A); }
+            return true;
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int w, int h, int depth) { width = w; height = h; }
+        public static RenderTexture active { get; set; }
+    }
+
+    public class WebCamTexture : Texture
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public float pitch = 1;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake;
+        public float time;
+        public Audio.AudioMixerGroup outputAudioMixerGroup;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = clip != null; }
+        public void Play(ulong delay) { Play(); }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { isPlaying = clip != null; }
+        public AudioClip lastOneShot { get; private set; }
+        public void PlayOneShot(AudioClip c) { lastOneShot = c; }
+        public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
+    }
+
+    public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public Color backgroundColor { get; set; }
+        public float orthographicSize { get; set; } = 5;
+        public RenderTexture targetTexture { get; set; }
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
+        public void Render() { }
+    }
+
+    public class Animator : Behaviour
+    {
+        public Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed { get; set; } = 1;
+        public void SetTrigger(string n) { parameters[n] = true; }
+        public void ResetTrigger(string n) { parameters.Remove(n); }
+        public void SetBool(string n, bool v) { parameters[n] = v; }
+        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
+        public void SetInteger(string n, int v) { parameters[n] = v; }
+        public void SetFloat(string n, float v) { parameters[n] = v; }
+        public void Play(string state) { parameters["state"] = state; }
+        public void Play(string state, int layer, float time) { Play(state); }
+    }
+
+    public class Collider2D : Behaviour { public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } } }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; }
+        public Vector2 offset { get; set; }
+        /// <summary>The box around the transform's position (plus offset), scaled by lossyScale.</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                var s = transform.lossyScale;
+                return new Bounds(transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0), new Vector3(size.x * s.x, size.y * s.y, 0));
+            }
+        }
+    }
+    public class SpriteRenderer : Component { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
+    public class Renderer : Component { public Material material { get; set; } = new Material(); }
+
+    public class GUIStyle
+    {
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle o) { }
+        public int fontSize { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public bool wordWrap { get; set; }
+        public TextAnchor alignment { get; set; }
+        public FontStyle fontStyle { get; set; }
+        public RectOffset padding { get; set; } = new RectOffset();
+        /// <summary>Each character fontSize wide, each line fontSize high.</summary>
+        public Vector2 CalcSize(GUIContent content)
+        {
+            var lines = (content == null || content.text == null ? "" : content.text).Split('\n');
+            int w = 0; foreach (var l in lines) w = Math.Max(w, l.Length);
+            return new Vector2(w * fontSize, lines.Length * fontSize);
+        }
+    }
+    public class GUIStyleState { public Color textColor { get; set; } public Texture2D background { get; set; } }
+    public class GUILayoutOption { }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+
+    /// <summary>IMGUI draws nothing here (no renderer); a button is never pressed.</summary>
+    public static class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static int depth { get; set; }
+        public static GUISkin skin { get; set; }
+        public static void DrawTexture(Rect r, Texture t) { }
+        public static void DrawTexture(Rect r, Texture t, ScaleMode m) { }
+        public static void Box(Rect r, string s) { }
+        public static void Label(Rect r, string s) { }
+        public static void Label(Rect r, string s, GUIStyle st) { }
+        public static bool Button(Rect r, string s) { return false; }
+    }
+    public static class GUILayout
+    {
+        public static void BeginArea(Rect r) { }
+        public static void BeginArea(Rect r, GUIStyle style) { }
+        public static void EndArea() { }
+        public static void Label(string s, params GUILayoutOption[] o) { }
+        public static void Label(string s, GUIStyle st, params GUILayoutOption[] o) { }
+        public static bool Button(string s, params GUILayoutOption[] o) { return false; }
+        public static bool Button(string s, GUIStyle st, params GUILayoutOption[] o) { return false; }
+        public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
+        public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
+        public static void BeginVertical(params GUILayoutOption[] o) { }
+        public static void EndVertical() { }
+        public static Vector2 BeginScrollView(Vector2 p, params GUILayoutOption[] o) { return p; }
+        public static void EndScrollView() { }
+    }
+
+    public sealed class WWWForm
+    {
+        internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
+        public void AddField(string name, int value) { AddField(name, value.ToString()); }
+        public byte[] data { get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result; } }
+    }
+
+    /// <summary>Real HTTP through HttpClient; a file:// url reads the file.</summary>
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient client = new HttpClient();
+        Task task;
+        public string url { get; private set; }
+        public byte[] bytes { get; private set; }
+        public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
+        public string error { get; private set; }
+        public bool isDone { get { return task.IsCompleted; } }
+        public float progress { get { return isDone ? 1 : 0; } }
+        public AssetBundle assetBundle { get { return error == null && bytes != null ? AssetBundle.LoadFromMemory(bytes) : null; } }
+        public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
+        public override bool keepWaiting { get { return !isDone; } }
+
+        public WWW(string url) : this(url, (byte[])null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers = null)
+        {
+            this.url = url;
+            task = Task.Run(async () =>
+            {
+                try
+                {
+                    if (url.StartsWith("file://")) { bytes = System.IO.File.ReadAllBytes(new Uri(url).LocalPath); return; }
+                    var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                    if (postData != null)
+                    {
+                        req.Content = new ByteArrayContent(postData);
+                        if (headers != null && headers.ContainsKey("Content-Type")) req.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(headers["Content-Type"]);
+                    }
+                    var res = await client.SendAsync(req);
+                    bytes = await res.Content.ReadAsByteArrayAsync();
+                    if (!res.IsSuccessStatusCode) error = (int)res.StatusCode + " " + res.ReasonPhrase;
+                }
+                catch (Exception e) { error = e.Message; }
+            });
+        }
+        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc = 0) { return new WWW(url); }
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        public void Dispose() { }
+    }
+
+    public struct Hash128
+    {
+        string value;
+        public static Hash128 Parse(string s) { return new Hash128 { value = s }; }
+        public bool isValid { get { return !string.IsNullOrEmpty(value); } }
+        public override string ToString() { return value; }
+    }
+
+    public static class Caching
+    {
+        public static bool ready { get { return true; } }
+        public static bool CleanCache() { return true; }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixerGroup : Object { public AudioMixer audioMixer { get; set; } }
+    /// <summary>Keeps its exposed float parameters.</summary>
+    public class AudioMixer : Object
+    {
+        Dictionary<string, float> values = new Dictionary<string, float>();
+        public bool SetFloat(string name, float value) { values[name] = value; return true; }
+        public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
+        public bool ClearFloat(string name) { return values.Remove(name); }
+        public AudioMixerGroup[] FindMatchingGroups(string path) { return new[] { new AudioMixerGroup { audioMixer = this, name = path } }; }
+    }
+}

@@ -1,0 +1,399 @@
+// Engine stand-in (not Unity): UnityEngine.UI as plain holders. Drawing does nothing; a tap is the
+// handler the scene would wire, called by the host.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class VertexHelper
+    {
+        public int currentVertCount { get; private set; }
+        public void Clear() { currentVertCount = 0; }
+    }
+
+    public interface ILayoutElement { }
+
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] protected Color m_Color = Color.white;
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public bool raycastTarget = true;
+        public Material material { get; set; }
+        public virtual Texture mainTexture { get { return null; } }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
+        public virtual void SetAllDirty() { }
+        public virtual void SetVerticesDirty() { }
+        public virtual void SetNativeSize() { }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
+        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { color = target; }
+    }
+    public abstract class MaskableGraphic : Graphic { public bool maskable = true; }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public Type type;
+        public FillMethod fillMethod;
+        public bool preserveAspect;
+        float _fill = 1;
+        public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
+        public override Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture;
+        public Rect uvRect = new Rect(0, 0, 1, 1);
+        public override Texture mainTexture { get { return texture; } }
+    }
+
+    public class Text : MaskableGraphic, ILayoutElement
+    {
+        [SerializeField] protected string m_Text = "";
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public int fontSize = 14;
+        public Font font;
+        public TextAnchor alignment;
+        public FontStyle fontStyle;
+        public bool supportRichText = true;
+        public float lineSpacing = 1;
+        public HorizontalWrapMode horizontalOverflow;
+        public VerticalWrapMode verticalOverflow;
+        /// <summary>Each character is fontSize wide; lines are fontSize * lineSpacing high.</summary>
+        public float preferredWidth { get { float w = 0; foreach (var l in m_Text.Split('\n')) w = Math.Max(w, l.Length * fontSize); return w; } }
+        public float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * lineSpacing; } }
+    }
+    public enum HorizontalWrapMode { Wrap, Overflow }
+    public enum VerticalWrapMode { Truncate, Overflow }
+
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public float colorMultiplier, fadeDuration;
+        public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1, fadeDuration = .1f }; } }
+    }
+    [Serializable]
+    public struct Navigation { public enum Mode { None, Horizontal, Vertical, Automatic, Explicit } public Mode mode; }
+
+    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        [SerializeField] bool m_Interactable = true;
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public Graphic targetGraphic;
+        public Transition transition = Transition.ColorTint;
+        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public Navigation navigation;
+        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public bool IsInteractable() { return m_Interactable; }
+        public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
+        public virtual void OnPointerDown(PointerEventData e) { }
+        public virtual void OnPointerUp(PointerEventData e) { }
+        public virtual void OnPointerEnter(PointerEventData e) { }
+        public virtual void OnPointerExit(PointerEventData e) { }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        /// <summary>A tap: runs onClick when the button is active and interactable.</summary>
+        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && interactable) m_OnClick.Invoke(); }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        public Graphic graphic;
+        [SerializeField] ToggleGroup m_Group;
+        [SerializeField] bool m_IsOn;
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { if (m_Group != null) m_Group.toggles.Remove(this); m_Group = value; if (value != null) { value.toggles.Add(this); if (m_IsOn) value.NotifyToggleOn(this); } }
+        }
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn == value) return;
+                if (!value && m_Group != null && !m_Group.allowSwitchOff && m_Group.toggles.TrueForAll(t => t == this || !t.m_IsOn)) return;
+                m_IsOn = value;
+                if (value && m_Group != null) m_Group.NotifyToggleOn(this);
+                if (graphic != null) graphic.enabled = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+        protected override void Awake() { if (m_Group != null && !m_Group.toggles.Contains(this)) m_Group.toggles.Add(this); }
+        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && interactable) isOn = !isOn; }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+        internal List<Toggle> toggles = new List<Toggle>();
+        internal void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToArray()) if (t != on && t.isOn) { bool s = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = s; } }
+        public void SetAllTogglesOff() { bool s = allowSwitchOff; allowSwitchOff = true; foreach (var t in toggles.ToArray()) t.isOn = false; allowSwitchOff = s; }
+        public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
+        public IEnumerable<Toggle> ActiveToggles() { return toggles.FindAll(t => t.isOn); }
+        public void RegisterToggle(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
+    }
+
+    public class Slider : Selectable
+    {
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
+        [SerializeField] bool m_WholeNumbers;
+        public RectTransform fillRect, handleRect;
+        public Direction direction;
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, false); } }
+        public float value { get { return m_Value; } set { Set(value, true); } }
+        public float normalizedValue
+        {
+            get { return m_MaxValue == m_MinValue ? 0 : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); }
+            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * value; }
+        }
+        void Set(float v, bool send)
+        {
+            v = Mathf.Clamp(v, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
+            if (m_WholeNumbers) v = Mathf.RoundToInt(v);
+            if (v == m_Value) return;
+            m_Value = v;
+            if (send) onValueChanged.Invoke(v);
+        }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        [Serializable] public class ScrollEvent : UnityEvent<float> { }
+        public ScrollEvent onValueChanged = new ScrollEvent();
+        float _v;
+        public float value { get { return _v; } set { _v = Mathf.Clamp01(value); onValueChanged.Invoke(_v); } }
+        public float size = 0.2f;
+        public int numberOfSteps;
+    }
+
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        public enum MovementType { Unrestricted, Elastic, Clamped }
+        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public RectTransform content;
+        public RectTransform viewport;
+        public bool horizontal = true, vertical = true, inertia = true;
+        public MovementType movementType = MovementType.Elastic;
+        public float elasticity = .1f, decelerationRate = .135f, scrollSensitivity = 1;
+        public Vector2 velocity;
+        public Scrollbar horizontalScrollbar, verticalScrollbar;
+        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+
+        RectTransform View { get { return viewport != null ? viewport : (RectTransform)transform; } }
+        float Range(int axis) { return content == null ? 0 : axis == 0 ? content.sizeDelta.x - View.sizeDelta.x : content.sizeDelta.y - View.sizeDelta.y; }
+
+        /// <summary>0 shows the content's left (bottom) edge, 1 its right (top) edge; the content moves opposite.</summary>
+        public float horizontalNormalizedPosition
+        {
+            get { float r = Range(0); return r <= 0 || content == null ? 0 : -content.anchoredPosition.x / r; }
+            set { if (content == null) return; float r = Math.Max(0, Range(0)); content.anchoredPosition = new Vector2(-value * r, content.anchoredPosition.y); onValueChanged.Invoke(normalizedPosition); }
+        }
+        public float verticalNormalizedPosition
+        {
+            get { float r = Range(1); return r <= 0 || content == null ? 0 : 1 - content.anchoredPosition.y / r; }
+            set { if (content == null) return; float r = Math.Max(0, Range(1)); content.anchoredPosition = new Vector2(content.anchoredPosition.x, (1 - value) * r); onValueChanged.Invoke(normalizedPosition); }
+        }
+        public Vector2 normalizedPosition
+        {
+            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
+            set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
+        }
+        public void StopMovement() { velocity = Vector2.zero; }
+        public virtual void OnBeginDrag(PointerEventData e) { }
+        public virtual void OnDrag(PointerEventData e)
+        {
+            if (content == null) return;
+            var d = e.delta;
+            content.anchoredPosition += new Vector2(horizontal ? d.x : 0, vertical ? d.y : 0);
+            onValueChanged.Invoke(normalizedPosition);
+        }
+        public virtual void OnEndDrag(PointerEventData e) { }
+    }
+
+    public class InputField : Selectable
+    {
+        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        [SerializeField] string m_Text = "";
+        public Text textComponent;
+        public Graphic placeholder;
+        public int characterLimit;
+        public ContentType contentType;
+        public SubmitEvent onEndEdit = new SubmitEvent();
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); }
+        }
+        public bool isFocused { get; private set; }
+    }
+
+    public class Dropdown : Selectable
+    {
+        [Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+            public OptionData(Sprite image) { this.image = image; }
+            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
+        }
+        [Serializable] public class DropdownEvent : UnityEvent<int> { }
+        public Text captionText;
+        public Image captionImage;
+        public List<OptionData> options = new List<OptionData>();
+        public DropdownEvent onValueChanged = new DropdownEvent();
+        [SerializeField] int m_Value;
+        public int value
+        {
+            get { return m_Value; }
+            set { value = Mathf.Clamp(value, 0, Math.Max(0, options.Count - 1)); if (m_Value == value) return; m_Value = value; RefreshShownValue(); onValueChanged.Invoke(value); }
+        }
+        public void RefreshShownValue() { if (captionText != null) captionText.text = options.Count > m_Value ? options[m_Value].text : ""; }
+        public void AddOptions(List<OptionData> o) { options.AddRange(o); RefreshShownValue(); }
+        public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); RefreshShownValue(); }
+        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
+    }
+
+    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
+    public class RectMask2D : UIBehaviour { }
+    public class Outline : UIBehaviour { public Color effectColor; }
+    public class Shadow : UIBehaviour { public Color effectColor; }
+
+    public class LayoutElement : UIBehaviour, ILayoutElement
+    {
+        public bool ignoreLayout;
+        public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
+        public int layoutPriority = 1;
+    }
+
+    public abstract class LayoutGroup : UIBehaviour
+    {
+        public RectOffset padding = new RectOffset();
+        public TextAnchor childAlignment;
+        public virtual void SetLayoutHorizontal() { }
+        public virtual void SetLayoutVertical() { }
+        public virtual void CalculateLayoutInputHorizontal() { }
+        public virtual void CalculateLayoutInputVertical() { }
+    }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        public float spacing;
+        public bool childForceExpandWidth = true, childForceExpandHeight = true, childControlWidth, childControlHeight;
+    }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
+        public enum Axis { Horizontal, Vertical }
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public Vector2 cellSize = new Vector2(100, 100);
+        public Vector2 spacing;
+        public Corner startCorner;
+        public Axis startAxis;
+        public Constraint constraint;
+        public int constraintCount = 2;
+    }
+    public class ContentSizeFitter : UIBehaviour
+    {
+        public enum FitMode { Unconstrained, MinSize, PreferredSize }
+        public FitMode horizontalFit, verticalFit;
+    }
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public ScaleMode uiScaleMode;
+        public Vector2 referenceResolution = new Vector2(720, 1280);
+        public float matchWidthOrHeight;
+    }
+    public class GraphicRaycaster : UIBehaviour { }
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform r) { }
+        public static void MarkLayoutForRebuild(RectTransform r) { }
+    }
+}
+
+namespace UnityEngine
+{
+    [Serializable]
+    public class RectOffset
+    {
+        public int left, right, top, bottom;
+        public RectOffset() { }
+        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+        public int horizontal { get { return left + right; } }
+        public int vertical { get { return top + bottom; } }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public Camera worldCamera;
+        public int sortingOrder;
+        public bool overrideSorting;
+        public float scaleFactor = 1;
+        /// <summary>The screen (an overlay canvas covers it).</summary>
+        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
+        public Canvas rootCanvas { get { Canvas c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
+        public static void ForceUpdateCanvases() { }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+        public bool ignoreParentGroups;
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            var p = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, 0));
+            localPoint = new Vector2(p.x, p.y);
+            return true;
+        }
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
+            return true;
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            Vector2 l; ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out l);
+            return rect.rect.Contains(l);
+        }
+    }
+}

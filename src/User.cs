@@ -245,8 +245,7 @@ public class User
     public class Area
     {
         /// <summary>
-        /// Each area has three installation slots. The elements start as null until deserialization
-        /// or other code fills them.
+        /// Each area has three installation slots, each an empty InstallationData from the start.
         /// </summary>
         [SerializeField]
         private InstallationData[] _installation = new InstallationData[3];
@@ -257,7 +256,7 @@ public class User
         public Area()
         {
             isOpen = false;
-            installationData = new InstallationData[3];
+            installationData = new InstallationData[] { new InstallationData(), new InstallationData(), new InstallationData() };
         }
 
         public InstallationData[] installationData

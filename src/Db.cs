@@ -237,6 +237,10 @@ public class Db
 	*/
 	public void sort(int c, int rVal)
 	{
+		if (Count > 0)
+		{
+			sortSub(0, Count, c, rVal);
+		}
 	}
 
 	/// <summary>

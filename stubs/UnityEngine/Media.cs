@@ -241,6 +241,7 @@ namespace UnityEngine
                 {
                     if (url.StartsWith("file://")) { bytes = System.IO.File.ReadAllBytes(new Uri(url).LocalPath); return; }
                     var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                    if (headers != null) foreach (var h in headers) if (h.Key != "Content-Type") req.Headers.TryAddWithoutValidation(h.Key, h.Value);
                     if (postData != null)
                     {
                         req.Content = new ByteArrayContent(postData);

@@ -10,7 +10,14 @@ public class IAPCtrl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		
+		iapManager.onInitializedSuccess = c => OnInitializedSuccess();
+		iapManager.onInitializedFailed = r => OnInitializedFailed();
+		iapManager.onRestoringPurchase = OnRestoringPurchase;
+		iapManager.onNoRestorePurchaseItem = OnNoRestorePurchaseItem;
+		iapManager.onWaitAskToBuy = OnWaitAskToBuy;
+		iapManager.onPurchaseSuccess = OnPurchaseSuccess;
+		iapManager.onPurchaseFailed = r => OnPurchaseFailed();
+		iapManager.SetUp(iapItemList);
 	}
 	
 	// Update is called once per frame

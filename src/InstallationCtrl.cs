@@ -180,7 +180,7 @@ public class InstallationCtrl : MonoBehaviour {
             SingletonMonoBehaviour<Core>.I.App.nowDate,
             SingletonMonoBehaviour<Core>.I.App.user.GetCharaData(instData.chara.charaId).favorability);
         instData.chara.evenetId = e_data.id;
-        instData.chara.eventWaitingTime = e_data.wait;
+        instData.chara.eventWaitingTime = DebugManager.DebugWaitTime.IsDebugTime ? DebugManager.DebugWaitTime.DebugTime : e_data.wait;
     }
 
 	/// <summary>
@@ -215,7 +215,7 @@ public class InstallationCtrl : MonoBehaviour {
         instData.chara.instTime = DateTime.Now;
         instData.chara.charaId = instData.chara.charaId > -1 ? instData.chara.charaId : Lottary();
 
-        instData.chara.appearWaitingTime = APPEAR_TIME;
+        instData.chara.appearWaitingTime = DebugManager.DebugAppearTime.IsDebugTime ? DebugManager.DebugAppearTime.DebugTime : APPEAR_TIME;
     }
 
     /// <summary>

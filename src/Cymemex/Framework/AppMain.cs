@@ -182,7 +182,7 @@ namespace Cymemex.Framework
         /// </summary>
         public AppDefine.Date GetNowDate()
         {
-            return GetIntDate(System.DateTime.Now);
+            return DebugManager.DebugDate.IsDebugDate ? DebugManager.DebugDate.DebugDate : GetIntDate(System.DateTime.Now);
         }
 
         /// <summary>

@@ -96,6 +96,19 @@ public class DebugTests : IDisposable
     }
 
     [Fact]
+    public void AdChecksPlayTheMovieThrough()
+    {
+        using (var w = Open())
+        {
+            var m = Find<DebugManager>();
+            m.OnAdCheck();
+            m.OnMoveCheck();
+            Host.Frames(4);
+            Assert.Equal(new[] { "再生開始(stub)", "再生完了", "動画を閉じた" }, w.Log.Where(l => l.StartsWith("adfurikun-stub:")).Select(l => l.Substring(15)));
+        }
+    }
+
+    [Fact]
     public void OverridesChangeTimeOfDayAndWaits()
     {
         using (var w = Open())

@@ -1,0 +1,38 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Scene builders for the camera screen.</summary>
+public static class CameraScenes
+{
+    /// <summary>Camera: ActiveCamera over its preview, with the character and its move, scale and drag controls.</summary>
+    public static void Camera()
+    {
+        Host.Blank<ActiveCamera>(c =>
+        {
+            c.picturepreview.SetActive(false);
+            c.savelog.SetActive(false);
+            c.fakepreview.gameObject.SetActive(false);
+            var chara = Host.Child<RawImage>(c, "character");
+            var mode = Host.Child<CharaMoveMode>(c);
+            mode.character = chara;
+            mode.mainscene05 = c.mainscene;
+            mode.charamove08.SetActive(false);
+            mode.charamove09.SetActive(false);
+            var scale = Host.Child<CharaScaleChanger>(c);
+            scale.character = chara;
+            Set(scale, "smallscale", new Vector3(.8f, .8f, 1));
+            Set(scale, "midiumscale", Vector3.one);
+            Set(scale, "largescale", new Vector3(1.2f, 1.2f, 1));
+            var drag = Host.Child<CharaMoveProcess>(c);
+            drag.character = chara;
+            Set(drag, "charamovespeed", 2);
+            Set(drag, "widthlimit", 200f);
+        });
+    }
+
+    static void Set(object o, string field, object v)
+    {
+        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, v);
+    }
+}

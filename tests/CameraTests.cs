@@ -1,0 +1,76 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Cymemex.Framework;
+using NatCamU;
+using Xunit;
+
+public class CameraTests
+{
+    [Fact]
+    public void PreviewCaptureSaveSwitchAndCharacterControls()
+    {
+        using (var w = new GameWorld())
+        {
+            w.Scenes[SceneName.Camera] = CameraScenes.Camera;
+            w.Boot();
+            // the photo folder is four levels above persistentDataPath: keep it inside the test's folder
+            Host.SetDataPaths(Path.Combine(w.Dir, "p", "1", "2", "3", "4"), Path.Combine(w.Dir, "c"));
+            Core.I.ChangeScene(SceneName.Camera);
+            w.WaitScene(SceneName.Camera);
+            var cam = Object.FindObjectOfType<ActiveCamera>();
+            Assert.NotNull(NatCam.Preview);
+            Assert.Same(NatCam.Preview, cam.RawImage.texture);
+            Assert.False(cam.locked.activeSelf);
+            Assert.True(cam.flashButton.gameObject.activeSelf);
+
+            // capture with the flash chosen: the screen grab is shown for confirmation
+            cam.FlashButton();
+            cam.SatsueiButton();
+            Assert.False(cam.mainscene.activeSelf);
+            Assert.Equal(FlashMode.On, DeviceCamera.RearCamera.FlashMode);
+            Assert.True(Host.FramesUntil(() => cam.picturepreview.activeSelf, 10));
+            var shot = (Texture2D)cam.fakepreview.texture;
+            Assert.True(cam.fakepreview.gameObject.activeSelf);
+            Assert.Equal(new[] { Screen.width, Screen.height }, new[] { shot.width, shot.height });
+
+            cam.SavePic();
+            var folder = Path.Combine(w.Dir, "p", "Goes7Colle");
+            Assert.True(Host.FramesUntil(() => Directory.GetFiles(folder, "*.png").Length == 1, 5));
+            var png = new Texture2D(1, 1);
+            png.LoadImage(System.IO.File.ReadAllBytes(Directory.GetFiles(folder)[0]));
+            Assert.Equal(new[] { shot.width, shot.height }, new[] { png.width, png.height });
+            Assert.Equal(shot.GetPixel(3, 3), png.GetPixel(3, 3));
+            Assert.False(cam.fakepreview.gameObject.activeSelf);
+            Assert.Same(NatCam.Preview, cam.RawImage.texture);
+            Assert.True(Host.FramesUntil(() => cam.mainscene.activeSelf && cam.savelog.activeSelf, 40));
+
+            // front camera hides the flash button, rear shows it again
+            cam.SwitchCamera();
+            Assert.Same(DeviceCamera.FrontCamera, NatCam.ActiveCamera);
+            Assert.False(cam.flashButton.gameObject.activeSelf);
+            Assert.True(cam.locked.activeSelf);
+            Host.Frame();
+            Assert.False(cam.locked.activeSelf);
+            cam.SwitchCamera();
+            Assert.Same(DeviceCamera.RearCamera, NatCam.ActiveCamera);
+            Assert.True(cam.flashButton.gameObject.activeSelf);
+
+            // the character: move mode, drag, flip, scale (flip kept), OK
+            var mode = Object.FindObjectOfType<CharaMoveMode>();
+            var chara = mode.character.rectTransform;
+            mode.CharaMove05Button();
+            mode.CharaMove08Button();
+            Assert.True(mode.charamove09.activeSelf);
+            Object.FindObjectOfType<CharaMoveProcess>().OnDrag(new PointerEventData(null) { delta = new Vector2(100, 0) });
+            Assert.Equal(50f, chara.localPosition.x);
+            mode.CharaMove09_ReversalButton();
+            Assert.Equal(-1f, chara.localScale.x);
+            Object.FindObjectOfType<CharaScaleChanger>().LargeButton();
+            Assert.Equal(new Vector3(-1.2f, 1.2f, 1), chara.localScale);
+            mode.CharaMove09_OKButton();
+            Assert.True(cam.mainscene.activeSelf);
+            Assert.False(mode.charamove09.activeSelf);
+        }
+    }
+}

@@ -28,6 +28,24 @@ public static class CameraScenes
             drag.character = chara;
             Set(drag, "charamovespeed", 2);
             Set(drag, "widthlimit", 200f);
+            // the pose picker: ThumbnailChanger's four pages of four thumbnails in a ScrollPage
+            var poses = Host.Child<ThumbnailChanger>(c);
+            poses.character = chara;
+            var scroll = Host.Child<ScrollPage>(poses);
+            scroll.content = Host.Child<RectTransform>(scroll, "content");
+            scroll.scrollbutton_cs.AddComponent<ScrollButton>().scrollpage_cs = scroll.gameObject;
+            poses.scrollpage_cs = scroll.gameObject;
+            poses.content = scroll.content.gameObject;
+            for (int i = 1; i <= 4; i++)
+            {
+                var page = Host.Child<RectTransform>(scroll.content, "page" + i);
+                for (int j = 1; j <= 4; j++)
+                {
+                    var thumbnail = Host.Child<RawImage>(page, "thumbnail" + j);
+                    Host.Child<RawImage>(thumbnail, "thumbnail");
+                    Host.Child<RawImage>(thumbnail, "wak");
+                }
+            }
         });
     }
 

@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Cymemex.Framework;
 using NatCamU;
 using Xunit;
@@ -14,6 +15,11 @@ public class CameraTests
         {
             w.Scenes[SceneName.Camera] = CameraScenes.Camera;
             w.Boot();
+            // pose art for character 0 (TSU): page 1's second thumbnail and its pose
+            Host.SetAsset("Sprites/THU/THU_TSU_PA_B", new Texture2D(2, 2) { name = "THU_TSU_PA_B" });
+            var pose = new Texture2D(2, 2) { name = "CHA_TSU_PA_B" };
+            Host.SetAsset("Sprites/CHA/CHA_TSU_PA_B", pose);
+            ThumbnailChanger.ID = 0;
             // the photo folder is four levels above persistentDataPath: keep it inside the test's folder
             Host.SetDataPaths(Path.Combine(w.Dir, "p", "1", "2", "3", "4"), Path.Combine(w.Dir, "c"));
             Core.I.ChangeScene(SceneName.Camera);
@@ -55,6 +61,14 @@ public class CameraTests
             cam.SwitchCamera();
             Assert.Same(DeviceCamera.RearCamera, NatCam.ActiveCamera);
             Assert.True(cam.flashButton.gameObject.activeSelf);
+
+            // pose thumbnails: four pages for character 0; a tap on one changes the character's pose
+            var poses = Object.FindObjectOfType<ThumbnailChanger>();
+            Assert.Equal(4, Object.FindObjectOfType<ScrollPage>().horizontalPages);
+            var thumb = poses.content.transform.Find("page1/thumbnail2/thumbnail").gameObject;
+            Assert.Equal("THU_TSU_PA_B", thumb.GetComponent<RawImage>().texture.name);
+            poses.Thumbnailbutton(thumb);
+            Assert.Same(pose, poses.character.texture);
 
             // the character: move mode, drag, flip, scale (flip kept), OK
             var mode = Object.FindObjectOfType<CharaMoveMode>();

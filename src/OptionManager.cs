@@ -109,10 +109,15 @@ public class OptionManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// This only loads the splash scene; no save data is touched here.
+    /// Deletes the save as the debug screen does and starts over from the splash as on a first run,
+    /// tutorial included.
     /// </summary>
     public void DeleteSave() {
 		if (SingletonMonoBehaviour<Core>.I.CanChangeScene) {
+            SingletonMonoBehaviour<Core>.I.App.user.Delete();
+            SingletonMonoBehaviour<Core>.I.App.InitUser();
+            SingletonMonoBehaviour<TutorialCtrl>.I.ResetStep();
+            SingletonMonoBehaviour<CommonHeader>.I.UpdatePoint();
 			SingletonMonoBehaviour<Core>.I.ChangeScene("SceneSplash");
 		}
     }

@@ -219,6 +219,13 @@ public class TutorialCtrl : SingletonMonoBehaviour<TutorialCtrl>
     {
         step += 1;
     }
+    /// <summary>
+    /// セーブ削除後、最初の行からやり直す
+    /// </summary>
+    public void ResetStep()
+    {
+        step = 0;
+    }
     public void PlayNext()
     {
         NextStep();

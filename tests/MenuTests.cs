@@ -47,8 +47,7 @@ public class MenuTests
             w.User.PointData.freePoint = 100;
             w.User.PointData.payPoint = 10;
             var shop = Go<ShopManager>(w, "SceneShop");
-            var dialog = GameObject.Find("ShopDialog");
-            Assert.Null(dialog);
+            Assert.Null(GameObject.Find("ShopDialog"));
             Assert.Equal("1/3", Text(shop, "pageText"));
             Assert.Equal(new[] { "花束", "クッキー", "文庫本", "紅茶" }, Cells<PageItem>(0).Select(c => Text(c, "itemNameText")));
             Assert.Equal(new[] { true, true, false, false }, Cells<PageItem>(2).Select(c => c.gameObject.activeSelf));
@@ -80,8 +79,11 @@ public class MenuTests
             Assert.True(w.User.AreaDataList[4].isOpen);
             Assert.True(MenuScenes.Get<GameObject>(Cells<PageItem>(2)[0], "PurchasedObj").activeSelf);
             Assert.Equal("0", Text(CommonHeader.I, "payPoint"));
+            Tap(Cells<PageItem>(2)[0], 2);
+            Assert.False(shopDialog.gameObject.activeSelf);
 
             // an installation item spends free points and opens placement on main
+            GameMainManager.SetMode(AppDefine.GameMode.None, -1);
             Tap(Cells<PageItem>(0)[0], 2);
             shopDialog.OnYesBtn();
             w.WaitScene("SceneGameMain");
@@ -115,14 +117,22 @@ public class MenuTests
             Assert.Equal(0, w.User.PointData.payPoint);
             Assert.Empty(StoreHost.Confirmed);
 
+            // a second buy while one is in flight is refused; only the approved one adds its stones
             StoreHost.Approve("pay_item_002");
             rows[1].OnClick();
+            rows[2].OnClick();
             Host.Frames(2);
+            Assert.Equal(new[] { "pay_item_001", "pay_item_002" }, StoreHost.Initiated);
             Assert.Equal(21, w.User.PointData.payPoint);
             Assert.Equal(new[] { "pay_item_002" }, StoreHost.Confirmed);
             Assert.Equal("魔法石を21個購入しました", Text(pay, "messageText"));
             Assert.Equal("24", Text(CommonHeader.I, "payPoint"));
             Assert.Equal(21, User.Load().PointData.payPoint);
+            // on resume the dialog sets up again on the same rows
+            CommonHeader.I.gameObject.SendMessage("OnApplicationPause", false);
+            Host.Frames(2);
+            Assert.Equal(4, pay.GetComponentsInChildren<PagePayItem>().Length);
+            Assert.Equal("¥120", Text(rows[3], "itemPriceText"));
             pay.OnCloseBtn();
             Host.Frames(2);
             Assert.False(pay.gameObject.activeSelf);

@@ -207,6 +207,8 @@ public class DebugTests : IDisposable
     {
         using (var w = Open())
         {
+            // the header's pay dialog set the store up at boot
+            typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             var c = Host.Blank<IAPCtrl>(x => x.iapItemList.Add(new InAppPurchaseItem { productId = "pay_item_001" }));
             Host.Frames(2);
             Assert.Contains("初期化成功", w.Log);

@@ -185,6 +185,9 @@ public class DebugTests : IDisposable
             var t = Find<IAPTest>();
             Assert.Equal("pay_item_001 - Consumable", t.iapItemDropDown.options[0].text);
             Assert.Equal(4, t.iapItemDropDown.options.Count);
+            // the header's pay dialog set the store up at boot: this screen sets it up anew
+            typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            w.Log.Clear();
             Tap("Btn_Init");
             Host.Frames(2);
             Assert.Contains("OnInitialized: SUCCESS", w.Log);

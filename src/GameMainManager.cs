@@ -62,6 +62,8 @@ public class GameMainManager : MonoBehaviour
 	}
 
 	IEnumerator Start () {
+		// スプラッシュからのセルフオープン遷移ではロード画面が残っているので閉じて開ける
+		if (SingletonMonoBehaviour<Core>.I.loadingManager.gameObject.activeSelf) StartCoroutine(SingletonMonoBehaviour<Core>.I.TransitionOpen());
 		SingletonMonoBehaviour<SoundManager>.I.PlayBgm(MST_SOUND.ROW.BGM_000);
         if (mode == AppDefine.GameMode.None) {
             instCancelBtn.SetActive(false);
@@ -70,13 +72,16 @@ public class GameMainManager : MonoBehaviour
             instCancelBtn.SetActive(true);
             belongingsBtn.SetActive(false);
         }
+		bgCtrl.Initialize ();
+		foreach (var inst in InstList.Select((inst, idx) => new {inst,idx})) {
+			inst.inst.transform.localPosition = bgCtrl.GetSetPosList () [inst.idx];
+			inst.inst.SetAction (OnSetItem);
+			inst.inst.SetGaugeMaxAction = OnGaugeMax;
+		}
 
 		//今日から過去30日間の期間を回す
-		int now_day = DateTime.Now.Day;
-		int last_day = SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.Day;
-		// Only the day-of-month of LastTime is used, so e.g. now 3 and last 28 gives -25, which
-		// still takes the short branch and runs the loop zero times.
-		int day_diff = now_day - last_day;
+		// Whole days between the dates, so a month's end (now 3, last 28) still counts forward.
+		int day_diff = (DateTime.Now.Date - SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.Date).Days;
 		if (day_diff < 30) {
 			for (int i = day_diff; i >= 0; i--) {
 				DateTime day = SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.AddDays ((double)i);
@@ -106,6 +111,9 @@ public class GameMainManager : MonoBehaviour
 				SingletonMonoBehaviour<Core>.I.App.nowDate = SingletonMonoBehaviour<Core>.I.App.GetNowDate ();
 			}
 		}
+		if (debugPanel.activeSelf) {
+			UpdateDebug ();
+		}
 	}
 
 	public void Reload(){
@@ -117,6 +125,7 @@ public class GameMainManager : MonoBehaviour
 	public void OnInstCancelBtn() {
 		if (SingletonMonoBehaviour<Core>.I.CanChangeScene) {
 			SingletonMonoBehaviour<SoundManager>.I.PlaySe(MST_SOUND.ROW.SE_001);
+			SetMode(AppDefine.GameMode.None, -1);
 			SingletonMonoBehaviour<Core>.I.BackScene();
 		}
     }
@@ -127,6 +136,7 @@ public class GameMainManager : MonoBehaviour
 		if (SingletonMonoBehaviour<Core>.I.CanChangeScene) {
 			InstList[area_idx].SetItem(instItemId);
 			SingletonMonoBehaviour<Core>.I.App.user.Save();
+			SetMode(AppDefine.GameMode.None, -1);
 
 			SingletonMonoBehaviour<SoundManager>.I.PlaySe(MST_SOUND.ROW.SE_003);
 			SingletonMonoBehaviour<Core>.I.ChangeScene("SceneGameMain", false);
@@ -191,6 +201,20 @@ public class GameMainManager : MonoBehaviour
     }
     public void OnHideDebug() {
         debugPanel.SetActive(false);
+    }
+
+    /// <summary>デバッグ表示の更新 : 時間帯、エリア、各設置枠の状態</summary>
+    void UpdateDebug() {
+        debugItem.date.text = SingletonMonoBehaviour<Core>.I.App.nowDate.ToString();
+        debugItem.area.text = SingletonMonoBehaviour<Core>.I.App.user.nowArea.ToString();
+        for (int i = 0; i < debugInst.Count; i++) {
+            var data = InstList[i].instData;
+            debugInst[i].chara_id.text = data.chara.charaId.ToString();
+            debugInst[i].item_id.text = data.item.itemId.ToString();
+            debugInst[i].event_id.text = data.chara.evenetId.ToString();
+            debugInst[i].appear_time.text = data.chara.appearTime.ToString();
+            debugInst[i].wait_time.text = data.chara.eventWaitingTime.ToString();
+        }
     }
 
 }

@@ -8,7 +8,7 @@ using Cymemex.Framework;
 /// </summary>
 public class GaugeMaxDialog : DialogBase {
     private const string MSG_00 = "魔法石を{0}個使用して\nゲージを最大にしますか？\n(所持：{1})";
-    private const string MSG_01 = "最大まで残り\n{0:HH : mm : ss}";
+    private const string MSG_01 = "最大まで残り\n{0:hh' : 'mm' : 'ss}";
 
     [SerializeField]
     Text time_msg;
@@ -31,9 +31,9 @@ public class GaugeMaxDialog : DialogBase {
             System.TimeSpan span1 = DateTime.Now.Subtract(instData.instData.chara.appearTime);
             System.TimeSpan span2 = new TimeSpan(0,0,0,(int)instData.instData.chara.eventWaitingTime - (int)span1.TotalSeconds);
             time_msg.text = string.Format(MSG_01, span2);
-            // Re-checked every frame so the button tracks the balance; note this reads payPoint
-            // while SetInstData reads SumPayPoint.
-            OkButton.interactable = SingletonMonoBehaviour<Core>.I.App.user.PointData.payPoint >= usePayPoint;
+            // Re-checked every frame so the button tracks the balance, paid plus free-paid stones
+            // as SetInstData and SubPoint count them.
+            OkButton.interactable = SingletonMonoBehaviour<Core>.I.App.user.PointData.SumPayPoint >= usePayPoint;
         } else {
             time_msg.text = string.Format(MSG_01, " - ");
             OkButton.interactable = false;

@@ -1,6 +1,6 @@
 // Engine stand-in (not Unity): the host side, used by the player and the tests only. It plays the part
 // of the Unity player: resets the world, sets the data folders, runs [RuntimeInitializeOnLoadMethod]s,
-// hands in assets for Resources paths, builds blank placeholders and advances frames.
+// hands in assets for Resources paths, builds blank placeholders, advances frames and runs an IMGUI pass.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -129,6 +129,19 @@ namespace UnityEngine
                         Fill(child, depth + 1, new List<Type>(chain) { ft });
                     }
                 }
+        }
+
+        /// <summary>
+        /// One IMGUI pass: OnGUI of every live behaviour, the layout button with the text press (if any)
+        /// pressed; gives back the layout texts drawn.
+        /// </summary>
+        public static List<string> OnGUI(string press = null)
+        {
+            GUI.drawn.Clear();
+            GUI.press = press;
+            foreach (var b in World.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Behaviour>()).Where(b => !b.destroyed && b._enabled).ToList()) World.Call(b, "OnGUI");
+            GUI.press = null;
+            return new List<string>(GUI.drawn);
         }
 
         public static void LoadScene(string name) { SceneManagement.SceneManager.Load(name, SceneManagement.LoadSceneMode.Single); }

@@ -177,9 +177,11 @@ namespace UnityEngine
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
-    /// <summary>IMGUI draws nothing here (no renderer); a button is never pressed.</summary>
+    /// <summary>IMGUI draws nothing here (no renderer); the host's pass (Host.OnGUI) reads the layout texts and presses a button.</summary>
     public static class GUI
     {
+        internal static List<string> drawn = new List<string>();
+        internal static string press;
         public static Color color { get; set; } = Color.white;
         public static int depth { get; set; }
         public static GUISkin skin { get; set; }
@@ -195,10 +197,10 @@ namespace UnityEngine
         public static void BeginArea(Rect r) { }
         public static void BeginArea(Rect r, GUIStyle style) { }
         public static void EndArea() { }
-        public static void Label(string s, params GUILayoutOption[] o) { }
-        public static void Label(string s, GUIStyle st, params GUILayoutOption[] o) { }
-        public static bool Button(string s, params GUILayoutOption[] o) { return false; }
-        public static bool Button(string s, GUIStyle st, params GUILayoutOption[] o) { return false; }
+        public static void Label(string s, params GUILayoutOption[] o) { GUI.drawn.Add(s); }
+        public static void Label(string s, GUIStyle st, params GUILayoutOption[] o) { GUI.drawn.Add(s); }
+        public static bool Button(string s, params GUILayoutOption[] o) { GUI.drawn.Add(s); return s == GUI.press; }
+        public static bool Button(string s, GUIStyle st, params GUILayoutOption[] o) { GUI.drawn.Add(s); return s == GUI.press; }
         public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
         public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
         public static void BeginVertical(params GUILayoutOption[] o) { }

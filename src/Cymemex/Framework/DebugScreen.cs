@@ -15,6 +15,7 @@ namespace Cymemex.Framework
 
         private void Awake()
         {
+            Application.logMessageReceived += LogCallback;
         }
 
         /// <summary>

@@ -1,7 +1,11 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using Cymemex.Library;
+using Cymemex.UI;
+using Cymemex.UI.Sample;
 using DG.Tweening;
 using Cymemex.Framework;
 using Xunit;
@@ -30,7 +34,7 @@ public class UiTests
         using (var w = Open("SceneUITween"))
         {
             Image panel = null; Text label = null; int done = 0;
-            Host.Blank<DoTweenControllerEx>(c =>
+            var ctl = Host.Blank<DoTweenControllerEx>(c =>
             {
                 panel = Host.Child<Image>(c, "Panel");
                 label = Host.Child<Text>(panel, "Label");
@@ -76,6 +80,60 @@ public class UiTests
             Assert.Equal(1, done);
             Host.Frames(8, 0.125f);
             Assert.Equal(1, done);
+            // Play on a finished setting plays it again from the start; Pause holds it
+            ctl.Play();
+            Host.Frames(4, 0.125f);
+            Near(new Vector3(60, 45, 0), rt.localPosition);
+            ctl.Pause();
+            Host.Frames(4, 0.125f);
+            Near(new Vector3(60, 45, 0), rt.localPosition);
+        }
+    }
+
+    static UI_Window Win(UI_Dialog d) { return d.GetComponent<UI_WindowController>().uiWindow; }
+
+    /// <summary>Opens a dialog from its prefab and lets its window open.</summary>
+    static T OpenDialog<T>(T prefab) where T : UI_Dialog
+    {
+        var d = UI_Dialog.OpenDialog(prefab);
+        Assert.Same(GameObject.Find("UICanvas").transform, d.transform.parent);
+        Assert.Same(d, UI_Dialog.GetTopDialog());
+        Host.Frames(10);
+        Assert.Equal(Vector3.one, Win(d).window.transform.localScale);
+        return d;
+    }
+
+    /// <summary>Taps a window button: the dialog leaves the stack at once and is gone when its close tween ends.</summary>
+    static void Close(UI_Dialog d, System.Func<UI_Window, Button> button, UI_Dialog top)
+    {
+        button(Win(d)).OnPointerClick(null);
+        Assert.Same(top, UI_Dialog.GetTopDialog());
+        Host.Frame();
+        Assert.InRange(Win(d).window.transform.localScale.x, 0.01f, 0.99f);
+        Assert.True(Host.FramesUntil(() => d == null, 12));
+    }
+
+    [Fact]
+    public void DialogsStackOnUICanvasAndTheirOkYesNoButtonsCloseThem()
+    {
+        using (var w = Open("SceneUITest", () => Host.Blank<Canvas>(c => c.gameObject.name = "UICanvas")))
+        {
+            var ok = OpenDialog(UiScenes.Dialog<UI_DialogOk>(UI_WindowController.Type.Ok, d => d.onButtonOkClick = UiScenes.Click(d.ButtonOk_Click)));
+            var win = Win(ok);
+            Assert.Same(win.window.transform, ok.GetComponent<UI_WindowController>().contents.transform.parent);
+            Assert.Equal(new Vector2(300, 200), ((RectTransform)win.window.transform).sizeDelta);
+            Assert.Equal("Title", win.title.GetComponentInChildren<Text>().text);
+            Assert.Equal(new[] { true, false, false }, new[] { win.buttonOk, win.buttonYes, win.buttonNo }.Select(b => b.gameObject.activeSelf));
+            Assert.Same(win.buttonOk, ok.backButton);
+            var yn1 = OpenDialog(UiScenes.Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
+            var yn2 = OpenDialog(UiScenes.Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
+            Assert.Equal(new[] { false, true, true }, new[] { Win(yn2).buttonOk, Win(yn2).buttonYes, Win(yn2).buttonNo }.Select(b => b.gameObject.activeSelf));
+            Assert.Same(Win(yn2).buttonNo, yn2.backButton);
+
+            Close(yn2, x => x.buttonNo, yn1);
+            Close(yn1, x => x.buttonYes, ok);
+            Close(ok, x => x.buttonOk, null);
+            Assert.Equal(3, w.Log.Count(l => l.StartsWith("DialogManger:CloseDialog:")));
         }
     }
 }

@@ -109,7 +109,7 @@ namespace UnityEngine
                     // as Unity's serializer does, a serialized plain class, list or array is never null
                     if (f.GetValue(c) == null && ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (f.GetValue(c) == null && (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)
-                        || ft.IsNested && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)) f.SetValue(c, Activator.CreateInstance(ft));
+                        || (ft.IsNested || typeof(Events.UnityEventBase).IsAssignableFrom(ft)) && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)) f.SetValue(c, Activator.CreateInstance(ft));
                     // a field named as a prefab takes a blank prefab of its own, out of the hierarchy
                     bool prefab = f.Name.ToLowerInvariant().Contains("prefab");
                     if (ft == typeof(GameObject))

@@ -1,9 +1,19 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Events;
 
 namespace Cymemex.UI
 {
 	public class UI_DialogYesNo : UI_Dialog{
+
+		void Start()
+		{
+			var wc = this.GetComponent<UI_WindowController>();
+			wc.onYes = new UnityEvent();
+			wc.onYes.AddListener(ButtonYes_Click);
+			wc.onNo = new UnityEvent();
+			wc.onNo.AddListener(ButtonNo_Click);
+		}
 
 		/// <summary>
 		/// Yes and No both only close the dialog. Neither records which one was chosen.

@@ -136,4 +136,161 @@ public class UiTests
             Assert.Equal(3, w.Log.Count(l => l.StartsWith("DialogManger:CloseDialog:")));
         }
     }
+
+    /// <summary>The rows the pooled items of a scroll view show (their names are "Item n").</summary>
+    static int[] Rows(ScrollRect sr) { return sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => int.Parse(t.name.Substring(5))).OrderBy(i => i).ToArray(); }
+    static string Label(ScrollRect sr, int row) { return sr.content.Find("Item " + row).GetComponentInChildren<Text>().text; }
+
+    [Fact]
+    public void ScrollViewsPoolThreeHundredRowsRecycleThemAndSnapPages()
+    {
+        using (var w = Open("SceneUIScrollView", UiScenes.ScrollView))
+        {
+            var view = Object.FindObjectOfType<SceneUIScrollView>();
+            var v = UiScenes.Get<UI_ScrollExt>(view, "scrExV").GetComponent<ScrollRect>();
+            Assert.Equal(Enumerable.Range(0, 8), Rows(v));
+            Assert.Equal(9, v.content.childCount);
+            Assert.Equal("アイテム\n1", Label(v, 0));
+            Assert.Equal(15000, v.content.sizeDelta.y);
+            // down to the bottom a third of a row at a time, then back up
+            for (int i = 299; i >= 0; i--) v.verticalNormalizedPosition = i / 300f;
+            Assert.Equal(Enumerable.Range(292, 8), Rows(v));
+            Assert.Equal(9, v.content.childCount);
+            Assert.Equal("アイテム\n300", Label(v, 299));
+            Assert.Equal(new Vector2(150, -14950), ((RectTransform)v.content.Find("Item 299")).anchoredPosition);
+            for (int i = 1; i <= 300; i++) v.verticalNormalizedPosition = i / 300f;
+            Assert.Equal(Enumerable.Range(0, 8), Rows(v));
+
+            // the horizontal one pages: a quick swipe of 2.3 pages snaps on to page 3
+            var hs = UiScenes.Get<UI_ScrollExt>(view, "scrExH");
+            var h = hs.GetComponent<ScrollRect>();
+            var snap = hs.GetComponent<UI_ScrollPageSnap>();
+            var opt = hs.GetComponent<UI_ScrollOpt>();
+            Assert.Equal(new[] { 0, 1, 2 }, Rows(h));
+            Assert.True(opt.nextCursor.activeSelf);
+            Assert.False(opt.prevCursor.activeSelf);
+            var e = new PointerEventData(null) { position = new Vector2(300, 50) };
+            snap.OnBeginDrag(e);
+            e.position = new Vector2(70, 50);
+            e.delta = new Vector2(-230, 0);
+            h.OnDrag(e);
+            snap.OnEndDrag(e);
+            Host.Frames(30);
+            Assert.Equal(3, snap.GetIndex());
+            Near(-300, h.content.anchoredPosition.x);
+            Assert.Equal(new[] { 2, 3, 4 }, Rows(h));
+            hs.SetScrollToIndex(10, false);
+            Host.Frames(3);
+            Assert.Equal(10, snap.GetIndex());
+            Assert.Equal(new[] { 9, 10, 11 }, Rows(h));
+            Assert.Equal("アイテム\n11", Label(h, 10));
+            Assert.True(opt.nextCursor.activeSelf && opt.prevCursor.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ControlsAnswerPressesDragsStepsAndTyping()
+    {
+        using (var w = Open("SceneUITest"))
+        {
+            // a long press fires once after more than a second held; letting go earlier cancels it
+            int presses = 0;
+            var lp = Host.Blank<UI_LongPress>(x => x.OnLongPress.AddListener(() => presses++));
+            Host.Frame();
+            lp.OnPointerDown(null);
+            Host.Frames(3, 0.25f);
+            lp.OnPointerUp(null);
+            Host.Frames(4, 0.25f);
+            lp.OnPointerDown(null);
+            Host.Frames(4, 0.25f);
+            Assert.Equal(0, presses);
+            Host.Frames(4, 0.25f);
+            Assert.Equal(1, presses);
+
+            // a spinner steps within Min..Max, round when it loops, held at the ends when not
+            var sp = Host.Blank<UI_Spinner>(x => { x.Min = 1; x.Max = 3; });
+            int changes = 0;
+            sp.OnChanged.AddListener(() => changes++);
+            sp.Value = 3;
+            sp.OnButtonUpClick();
+            Assert.Equal(1, sp.Value);
+            sp.OnButtonDownClick();
+            Assert.Equal("3", sp.GetComponentInChildren<Text>().text);
+            sp.IsLoop = false;
+            sp.OnButtonUpClick();
+            Assert.Equal(3, sp.Value);
+            sp.Value = -5;
+            Assert.Equal(1, sp.Value);
+            Assert.Equal(5, changes);
+
+            // a drag moves a draggable with the finger; a fixed one hands the drag to the scroll view around it
+            var scroll = Host.Blank<ScrollRect>(x => x.content = Host.Child<RectTransform>(x, "Content"));
+            var drag = Host.Child<UI_Draggable>(scroll.content);
+            drag.gameObject.AddComponent<RectTransform>();
+            Host.Child<RectTransform>(scroll.content, "Other");
+            Host.Frame();
+            drag.isDraggable = true;
+            var e = new PointerEventData(null) { position = new Vector2(10, 10) };
+            drag.OnBeginDrag(e);
+            e.position = new Vector2(40, -10);
+            drag.OnDrag(e);
+            drag.OnEndDrag(e);
+            Assert.Equal(new Vector2(30, -20), ((RectTransform)drag.transform).anchoredPosition);
+            Assert.Equal(new Vector3(30, -20, 0), drag.dropPosition);
+            Assert.Equal(1, drag.transform.GetSiblingIndex());
+            drag.isDraggable = false;
+            e.delta = new Vector2(0, 25);
+            drag.OnDrag(e);
+            Assert.Equal(new Vector2(0, 25), scroll.content.anchoredPosition);
+            Assert.Equal(new Vector2(30, -20), ((RectTransform)drag.transform).anchoredPosition);
+
+            // a button tween shrinks on press and grows back on release; the tap's callback follows
+            var bt = Host.Blank<UI_ButtonTween>(x =>
+            {
+                x.buttonDownTweenSetting = UiScenes.Setting(1, DG.Tweening.LoopType.Restart, false, UiScenes.Step(Scale, 0.1f, v: new Vector3(0.8f, 0.8f, 1)));
+                x.buttonUpTweenSetting = UiScenes.Setting(1, DG.Tweening.LoopType.Restart, false, UiScenes.Step(Scale, 0.1f, v: Vector3.one));
+            });
+            Host.Frame();
+            int pushed = 0;
+            bt.Push(() => pushed++);
+            Host.Frames(4, 0.05f);
+            Near(new Vector3(0.8f, 0.8f, 1), bt.transform.localScale);
+            Host.Frames(8, 0.05f);
+            Near(Vector3.one, bt.transform.localScale);
+            Assert.Equal(1, pushed);
+            bt.GetComponent<Button>().interactable = false;
+            bt.OnPointerDown(null);
+            Host.Frames(4, 0.05f);
+            Assert.Equal(Vector3.one, bt.transform.localScale);
+
+            // a button greys its child graphics while it cannot be pressed
+            var ub = Host.Blank<UI_Button>(x => Host.Child<Text>(x).color = new Color(1, 0, 0, 1));
+            Host.Frame();
+            var b = ub.GetComponent<Button>();
+            b.interactable = false;
+            Host.Frame();
+            Assert.Equal(b.colors.disabledColor, ub.GetComponentInChildren<Text>().color);
+            b.interactable = true;
+            Host.Frame();
+            Assert.Equal(new Color(1, 0, 0, 1), ub.GetComponentInChildren<Text>().color);
+
+            // a message text types itself one character per step
+            var shown = new System.Collections.Generic.List<string>();
+            var msg = Host.Blank<UI_MessageText>(x => { x.GetComponent<Text>().text = "abc"; x.playOnAwake = true; x.speed = 0.25f; });
+            Host.Frame();
+            Assert.True(Host.FramesUntil(() => { shown.Add(msg.text.text); return msg.isStop; }, 40, 0.125f));
+            Assert.Equal(new[] { "", "a", "ab", "abc" }, shown.Distinct());
+            Assert.InRange(shown.Count, 8, 10);
+
+            // size fitters take their targets' sizes; the raycast filter answers within its radius
+            var fit = Host.Blank<UI_MinSizeFitter>(x => { x.WidthFit.sizeDelta = new Vector2(320, 10); x.HeightFit.sizeDelta = new Vector2(10, 80); });
+            var grid = Host.Blank<UI_MinSizeFitterGrid>(x => { x.WidthFit.sizeDelta = new Vector2(320, 10); x.HeightFit = null; });
+            Host.Frame();
+            Assert.Equal(new[] { 320f, 80f }, new[] { fit.GetComponent<LayoutElement>().minWidth, fit.GetComponent<LayoutElement>().minHeight });
+            Assert.Equal(new Vector2(320, 100), grid.GetComponent<GridLayoutGroup>().cellSize);
+            var filter = Host.Blank<UI_RaycastFilter>(x => x.transform.position = new Vector3(100, 100, 0));
+            Assert.True(filter.IsRaycastLocationValid(new Vector2(130, 130), null));
+            Assert.False(filter.IsRaycastLocationValid(new Vector2(140, 140), null));
+        }
+    }
 }

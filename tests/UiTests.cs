@@ -138,8 +138,8 @@ public class UiTests
     }
 
     /// <summary>The rows the pooled items of a scroll view show (their names are "Item n").</summary>
-    static int[] Rows(ScrollRect sr) { return sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => int.Parse(t.name.Substring(5))).OrderBy(i => i).ToArray(); }
-    static string Label(ScrollRect sr, int row) { return sr.content.Find("Item " + row).GetComponentInChildren<Text>().text; }
+    static int[] Rows(ScrollRect sr) { return sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => int.Parse(t.name.Substring(4))).OrderBy(i => i).ToArray(); }
+    static string Label(ScrollRect sr, string item) { return sr.content.Find(item).GetComponentInChildren<Text>().text; }
 
     [Fact]
     public void ScrollViewsPoolThreeHundredRowsRecycleThemAndSnapPages()
@@ -150,13 +150,13 @@ public class UiTests
             var v = UiScenes.Get<UI_ScrollExt>(view, "scrExV").GetComponent<ScrollRect>();
             Assert.Equal(Enumerable.Range(0, 8), Rows(v));
             Assert.Equal(9, v.content.childCount);
-            Assert.Equal("アイテム\n1", Label(v, 0));
+            Assert.Equal("アイテム\n1", Label(v, "Item 0"));
             Assert.Equal(15000, v.content.sizeDelta.y);
             // down to the bottom a third of a row at a time, then back up
             for (int i = 299; i >= 0; i--) v.verticalNormalizedPosition = i / 300f;
             Assert.Equal(Enumerable.Range(292, 8), Rows(v));
             Assert.Equal(9, v.content.childCount);
-            Assert.Equal("アイテム\n300", Label(v, 299));
+            Assert.Equal("アイテム\n300", Label(v, "Item 299"));
             Assert.Equal(new Vector2(150, -14950), ((RectTransform)v.content.Find("Item 299")).anchoredPosition);
             for (int i = 1; i <= 300; i++) v.verticalNormalizedPosition = i / 300f;
             Assert.Equal(Enumerable.Range(0, 8), Rows(v));
@@ -183,7 +183,7 @@ public class UiTests
             Host.Frames(3);
             Assert.Equal(10, snap.GetIndex());
             Assert.Equal(new[] { 9, 10, 11 }, Rows(h));
-            Assert.Equal("アイテム\n11", Label(h, 10));
+            Assert.Equal("アイテム\n11", Label(h, "Item 10"));
             Assert.True(opt.nextCursor.activeSelf && opt.prevCursor.activeSelf);
         }
     }
@@ -291,6 +291,132 @@ public class UiTests
             var filter = Host.Blank<UI_RaycastFilter>(x => x.transform.position = new Vector3(100, 100, 0));
             Assert.True(filter.IsRaycastLocationValid(new Vector2(130, 130), null));
             Assert.False(filter.IsRaycastLocationValid(new Vector2(140, 140), null));
+        }
+    }
+
+    static void Tap(string button) { GameObject.Find(button).GetComponent<Button>().OnPointerClick(null); }
+
+    [Fact]
+    public void SampleScreensCheckboxesDialogsAndSceneChangeButtons()
+    {
+        using (var w = Open("SceneUICheckbox", UiScenes.Checkbox))
+        {
+            w.Scenes["SceneUIDialog"] = UiScenes.DialogScene;
+            w.Scenes["SceneUIDialogScrollView"] = UiScenes.DialogScrollView;
+            var s = Object.FindObjectOfType<SceneUICheckbox>();
+            System.Func<string, Toggle> t = n => UiScenes.Get<Toggle>(s, "toggle" + n);
+            var names = new[] { "Checkbox", "CheckboxMulti1", "CheckboxMulti2", "CheckboxMulti3", "Radio1", "Radio2", "Radio3" };
+            Assert.Equal(new[] { true, true, false, true, true, false, false }, names.Select(n => t(n).isOn));
+            t("CheckboxMulti2").OnPointerClick(null);
+            t("CheckboxMulti1").OnPointerClick(null);
+            t("Checkbox").OnPointerClick(null);
+            t("Radio3").OnPointerClick(null);
+            t("Radio3").OnPointerClick(null);
+            Assert.Equal(new[] { false, false, true, true, false, false, true }, names.Select(n => t(n).isOn));
+            Assert.Equal(new[] { "settingSecond は OptionA, OptionB, OptionC", "settingSecond は OptionB, OptionC", "settingFirst は False", "settingThird は OptionC" },
+                w.Log.Where(l => l.StartsWith("setting")).Skip(4));
+
+            Tap("Next");
+            w.WaitScene("SceneUIDialog");
+            Object.FindObjectOfType<SceneUIDialog>().ButtonOpenDialog_Click();
+            var d = UI_Dialog.GetTopDialog();
+            Assert.Same(GameObject.Find("UICanvas").transform, d.transform.parent);
+            Host.Frames(10);
+            Close(d, x => x.buttonOk, null);
+
+            Tap("Next");
+            w.WaitScene("SceneUIDialogScrollView");
+            var sv = Object.FindObjectOfType<SceneUIDialogScrollView>();
+            sv.ButtonOpenDialogScrollView_Click();
+            var list = (UI_DialogScrollView)UI_Dialog.GetTopDialog();
+            var sr = UiScenes.Get<UI_ScrollExt>(list, "scrEx").GetComponent<ScrollRect>();
+            Host.Frame();
+            Assert.False(sr.enabled);
+            Host.Frames(10);
+            Assert.True(sr.enabled);
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Rows(sr));
+            Assert.Equal("アイテム1", Label(sr, "Item0"));
+            Close(list, x => x.buttonOk, null);
+            sv.ButtonOpenDialogScrollViewFull_Click();
+            var full = UI_Dialog.GetTopDialog();
+            Assert.IsType<UI_DialogScrollViewFull>(full);
+            Host.Frames(10);
+            Close(full, x => x.buttonOk, null);
+        }
+    }
+
+    [Fact]
+    public void SampleScreensGaugesAndDraggables()
+    {
+        using (var w = Open("SceneUIGauge", UiScenes.Gauge))
+        {
+            w.Scenes["SceneUIDraggable"] = UiScenes.Draggable;
+            w.Scenes["SceneUIDraggableArea"] = UiScenes.DraggableArea;
+            var s = Object.FindObjectOfType<SceneUIGauge>();
+            System.Func<string, Slider> slider = n => UiScenes.Get<Component>(s, n).GetComponent<Slider>();
+            Assert.Equal(new[] { 0.6f, 0.6f, 2, 7 }, new[] { slider("sliderGauge1").value, slider("sliderGauge2").value, slider("sliderGauge3").value, slider("sliderGauge3").maxValue });
+            var fill = slider("gaugeVariety").fillRect.GetComponent<Image>();
+            Assert.Equal(60, slider("gaugeVariety").value);
+            Assert.Equal("Mid", fill.sprite.name);
+            var spinner = UiScenes.Get<UI_Spinner>(s, "spinnerGauge");
+            Assert.Equal("60", spinner.GetComponentInChildren<Text>().text);
+            spinner.OnButtonUpClick();
+            Assert.Equal(61, slider("gaugeVariety").value);
+            Assert.Equal("Full", fill.sprite.name);
+            var smooth = slider("gaugeGradually");
+            System.Func<string> label = () => smooth.transform.Find("Value").GetComponent<Text>().text + "/" + smooth.transform.Find("Max").GetComponent<Text>().text;
+            Assert.Equal(30, smooth.value);
+            Assert.Equal("30/100", label());
+            s.ButtonValueNum_Click(60);
+            Host.Frame();
+            Assert.Equal("33/100", label());
+            Assert.True(Host.FramesUntil(() => smooth.value == 60, 60));
+            Assert.Equal("60/100", label());
+
+            Tap("ButtonDrag");
+            w.WaitScene("SceneUIDraggable");
+            var d = Object.FindObjectOfType<SceneUIDraggable>();
+            var items = new[] { "Item1", "Item2", "Item3" }.Select(n => GameObject.Find(n).GetComponent<UI_DraggableItem>()).ToArray();
+            Assert.Equal(new[] { 0f, -100, -200 }, items.Select(i => i.transform.localPosition.y));
+            Assert.False(UiScenes.Get<UI_DraggableItem>(d, "itemOriginal").gameObject.activeSelf);
+            var ok = UiScenes.Get<Button>(d, "buttonOk");
+            Assert.False(ok.gameObject.activeSelf);
+            d.Item_LongPress(items[1]);
+            d.Item_LongPress(items[2]);
+            Assert.Equal(new[] { false, true, false }, items.Select(i => UiScenes.Get<GameObject>(i, "navi").activeSelf && i.GetComponent<UI_Draggable>().isDraggable));
+            Assert.Same(UiScenes.Get<GameObject>(d, "itemArea").transform, items[1].transform.parent);
+            Assert.True(ok.gameObject.activeSelf);
+            d.ButtonOk_Click();
+            Assert.False(items[1].GetComponent<UI_Draggable>().isDraggable);
+            Assert.False(ok.gameObject.activeSelf);
+
+            Tap("Next");
+            w.WaitScene("SceneUIDraggableArea");
+            var a = Object.FindObjectOfType<SceneUIDraggableArea>();
+            var item = GameObject.Find("Item1").GetComponent<UI_DraggableAreaItem>();
+            var box = item.GetComponent<BoxCollider2D>();
+            var area = UiScenes.Get<GameObject>(a, "itemArea").GetComponent<BoxCollider2D>();
+            ok = UiScenes.Get<Button>(a, "buttonOk");
+            Assert.Equal(new Vector2(100, 100), box.size);
+            Assert.False(box.enabled);
+            a.Item_LongPress(item);
+            Assert.True(box.enabled);
+            // the physics engine's part: the item enters the area and stays inside it, then is dragged half out
+            item.SendMessage("OnTriggerEnter2D", area);
+            item.SendMessage("OnTriggerStay2D", area);
+            Host.Frame();
+            Assert.True(item.inEnterObject && ok.interactable);
+            var e = new PointerEventData(null) { position = Vector2.zero };
+            item.GetComponent<UI_Draggable>().OnBeginDrag(e);
+            e.position = new Vector2(180, 0);
+            item.GetComponent<UI_Draggable>().OnDrag(e);
+            item.SendMessage("OnTriggerStay2D", area);
+            Host.Frame();
+            Assert.False(item.inEnterObject || ok.interactable);
+            item.SendMessage("OnTriggerExit2D", area);
+            Assert.Null(item.enterObject);
+            a.ButtonOk_Click();
+            Assert.False(box.enabled || ok.gameObject.activeSelf);
         }
     }
 }

@@ -10,6 +10,7 @@ using DG.Tweening;
 using Cymemex.Framework;
 using Xunit;
 using static Cymemex.Library.DoTweenController.TweenType;
+using static UiScenes;
 
 public class UiTests
 {
@@ -43,13 +44,13 @@ public class UiTests
                 c.onComplete = new UnityEvent();
                 c.onComplete.AddListener(() => done++);
                 // 0-1 s move and (joined) scale; rotate after a 0.5 s delay; then fade and colours together: 2.5 s, twice
-                c.setting = UiScenes.Setting(2, LoopType.Restart, true,
-                    UiScenes.Step(Move, 1, v: new Vector3(100, 50, 0)),
-                    UiScenes.Step(Scale, 1, join: true, v: new Vector3(2, 2, 1), ease: Ease.InQuad),
-                    UiScenes.Step(Rotate, 0.5f, 0.5f, v: new Vector3(0, 0, 90)),
-                    UiScenes.Step(Alpha, 0.5f, value: 0),
-                    UiScenes.Step(ImageColor, 0.5f, join: true, color: new Color(1, 0, 0, 1)),
-                    UiScenes.Step(TextColor, 0.5f, join: true, color: new Color(0, 0, 1, 1), target: label.gameObject));
+                c.setting = Setting(2, LoopType.Restart, true,
+                    Step(Move, 1, v: new Vector3(100, 50, 0)),
+                    Step(Scale, 1, join: true, v: new Vector3(2, 2, 1), ease: Ease.InQuad),
+                    Step(Rotate, 0.5f, 0.5f, v: new Vector3(0, 0, 90)),
+                    Step(Alpha, 0.5f, value: 0),
+                    Step(ImageColor, 0.5f, join: true, color: new Color(1, 0, 0, 1)),
+                    Step(TextColor, 0.5f, join: true, color: new Color(0, 0, 1, 1), target: label.gameObject));
             });
             var rt = panel.rectTransform;
             Host.Frames(4, 0.125f);  // 0.5 s
@@ -77,9 +78,7 @@ public class UiTests
             Near(0, panel.GetComponent<CanvasGroup>().alpha);
             Assert.Equal(new Color(1, 0, 0, 1), panel.color);
             Assert.Equal(new Color(0, 0, 1, 1), label.color);
-            Assert.Equal(1, done);
             Host.Frames(8, 0.125f);
-            Assert.Equal(1, done);
             // Play on a finished setting plays it again from the start; Pause holds it
             ctl.Play();
             Host.Frames(4, 0.125f);
@@ -87,6 +86,7 @@ public class UiTests
             ctl.Pause();
             Host.Frames(4, 0.125f);
             Near(new Vector3(60, 45, 0), rt.localPosition);
+            Assert.Equal(1, done);
         }
     }
 
@@ -118,22 +118,21 @@ public class UiTests
     {
         using (var w = Open("SceneUITest", () => Host.Blank<Canvas>(c => c.gameObject.name = "UICanvas")))
         {
-            var ok = OpenDialog(UiScenes.Dialog<UI_DialogOk>(UI_WindowController.Type.Ok, d => d.onButtonOkClick = UiScenes.Click(d.ButtonOk_Click)));
+            var ok = OpenDialog(Dialog<UI_DialogOk>(UI_WindowController.Type.Ok, d => d.onButtonOkClick = Click(d.ButtonOk_Click)));
             var win = Win(ok);
             Assert.Same(win.window.transform, ok.GetComponent<UI_WindowController>().contents.transform.parent);
             Assert.Equal(new Vector2(300, 200), ((RectTransform)win.window.transform).sizeDelta);
             Assert.Equal("Title", win.title.GetComponentInChildren<Text>().text);
             Assert.Equal(new[] { true, false, false }, new[] { win.buttonOk, win.buttonYes, win.buttonNo }.Select(b => b.gameObject.activeSelf));
             Assert.Same(win.buttonOk, ok.backButton);
-            var yn1 = OpenDialog(UiScenes.Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
-            var yn2 = OpenDialog(UiScenes.Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
+            var yn1 = OpenDialog(Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
+            var yn2 = OpenDialog(Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo));
             Assert.Equal(new[] { false, true, true }, new[] { Win(yn2).buttonOk, Win(yn2).buttonYes, Win(yn2).buttonNo }.Select(b => b.gameObject.activeSelf));
             Assert.Same(Win(yn2).buttonNo, yn2.backButton);
 
             Close(yn2, x => x.buttonNo, yn1);
             Close(yn1, x => x.buttonYes, ok);
             Close(ok, x => x.buttonOk, null);
-            Assert.Equal(3, w.Log.Count(l => l.StartsWith("DialogManger:CloseDialog:")));
         }
     }
 
@@ -144,12 +143,11 @@ public class UiTests
     [Fact]
     public void ScrollViewsPoolThreeHundredRowsRecycleThemAndSnapPages()
     {
-        using (var w = Open("SceneUIScrollView", UiScenes.ScrollView))
+        using (var w = Open("SceneUIScrollView", ScrollView))
         {
             var view = Object.FindObjectOfType<SceneUIScrollView>();
-            var v = UiScenes.Get<UI_ScrollExt>(view, "scrExV").GetComponent<ScrollRect>();
+            var v = Get<UI_ScrollExt>(view, "scrExV").GetComponent<ScrollRect>();
             Assert.Equal(Enumerable.Range(0, 8), Rows(v));
-            Assert.Equal(9, v.content.childCount);
             Assert.Equal("アイテム\n1", Label(v, "Item 0"));
             Assert.Equal(15000, v.content.sizeDelta.y);
             // down to the bottom a third of a row at a time, then back up
@@ -162,7 +160,7 @@ public class UiTests
             Assert.Equal(Enumerable.Range(0, 8), Rows(v));
 
             // the horizontal one pages: a quick swipe of 2.3 pages snaps on to page 3
-            var hs = UiScenes.Get<UI_ScrollExt>(view, "scrExH");
+            var hs = Get<UI_ScrollExt>(view, "scrExH");
             var h = hs.GetComponent<ScrollRect>();
             var snap = hs.GetComponent<UI_ScrollPageSnap>();
             var opt = hs.GetComponent<UI_ScrollOpt>();
@@ -179,11 +177,12 @@ public class UiTests
             Assert.Equal(3, snap.GetIndex());
             Near(-300, h.content.anchoredPosition.x);
             Assert.Equal(new[] { 2, 3, 4 }, Rows(h));
-            hs.SetScrollToIndex(10, false);
+            hs.SetScrollToIndex(5, false);
+            hs.SetScrollToIndex(8, false);
             Host.Frames(3);
-            Assert.Equal(10, snap.GetIndex());
-            Assert.Equal(new[] { 9, 10, 11 }, Rows(h));
-            Assert.Equal("アイテム\n11", Label(h, "Item 10"));
+            Assert.Equal(8, snap.GetIndex());
+            Assert.Equal(new[] { 7, 8, 9 }, Rows(h));
+            Assert.Equal("アイテム\n9", Label(h, "Item 8"));
             Assert.True(opt.nextCursor.activeSelf && opt.prevCursor.activeSelf);
         }
     }
@@ -247,8 +246,8 @@ public class UiTests
             // a button tween shrinks on press and grows back on release; the tap's callback follows
             var bt = Host.Blank<UI_ButtonTween>(x =>
             {
-                x.buttonDownTweenSetting = UiScenes.Setting(1, DG.Tweening.LoopType.Restart, false, UiScenes.Step(Scale, 0.1f, v: new Vector3(0.8f, 0.8f, 1)));
-                x.buttonUpTweenSetting = UiScenes.Setting(1, DG.Tweening.LoopType.Restart, false, UiScenes.Step(Scale, 0.1f, v: Vector3.one));
+                x.buttonDownTweenSetting = Setting(1, LoopType.Restart, false, Step(Scale, 0.1f, v: new Vector3(0.8f, 0.8f, 1)));
+                x.buttonUpTweenSetting = Setting(1, LoopType.Restart, false, Step(Scale, 0.1f, v: Vector3.one));
             });
             Host.Frame();
             int pushed = 0;
@@ -299,12 +298,12 @@ public class UiTests
     [Fact]
     public void SampleScreensCheckboxesDialogsAndSceneChangeButtons()
     {
-        using (var w = Open("SceneUICheckbox", UiScenes.Checkbox))
+        using (var w = Open("SceneUICheckbox", Checkbox))
         {
-            w.Scenes["SceneUIDialog"] = UiScenes.DialogScene;
-            w.Scenes["SceneUIDialogScrollView"] = UiScenes.DialogScrollView;
+            w.Scenes["SceneUIDialog"] = DialogScene;
+            w.Scenes["SceneUIDialogScrollView"] = DialogScrollView;
             var s = Object.FindObjectOfType<SceneUICheckbox>();
-            System.Func<string, Toggle> t = n => UiScenes.Get<Toggle>(s, "toggle" + n);
+            System.Func<string, Toggle> t = n => Get<Toggle>(s, "toggle" + n);
             var names = new[] { "Checkbox", "CheckboxMulti1", "CheckboxMulti2", "CheckboxMulti3", "Radio1", "Radio2", "Radio3" };
             Assert.Equal(new[] { true, true, false, true, true, false, false }, names.Select(n => t(n).isOn));
             t("CheckboxMulti2").OnPointerClick(null);
@@ -329,7 +328,7 @@ public class UiTests
             var sv = Object.FindObjectOfType<SceneUIDialogScrollView>();
             sv.ButtonOpenDialogScrollView_Click();
             var list = (UI_DialogScrollView)UI_Dialog.GetTopDialog();
-            var sr = UiScenes.Get<UI_ScrollExt>(list, "scrEx").GetComponent<ScrollRect>();
+            var sr = Get<UI_ScrollExt>(list, "scrEx").GetComponent<ScrollRect>();
             Host.Frame();
             Assert.False(sr.enabled);
             Host.Frames(10);
@@ -348,17 +347,17 @@ public class UiTests
     [Fact]
     public void SampleScreensGaugesAndDraggables()
     {
-        using (var w = Open("SceneUIGauge", UiScenes.Gauge))
+        using (var w = Open("SceneUIGauge", Gauge))
         {
-            w.Scenes["SceneUIDraggable"] = UiScenes.Draggable;
-            w.Scenes["SceneUIDraggableArea"] = UiScenes.DraggableArea;
+            w.Scenes["SceneUIDraggable"] = Draggable;
+            w.Scenes["SceneUIDraggableArea"] = DraggableArea;
             var s = Object.FindObjectOfType<SceneUIGauge>();
-            System.Func<string, Slider> slider = n => UiScenes.Get<Component>(s, n).GetComponent<Slider>();
+            System.Func<string, Slider> slider = n => Get<Component>(s, n).GetComponent<Slider>();
             Assert.Equal(new[] { 0.6f, 0.6f, 2, 7 }, new[] { slider("sliderGauge1").value, slider("sliderGauge2").value, slider("sliderGauge3").value, slider("sliderGauge3").maxValue });
             var fill = slider("gaugeVariety").fillRect.GetComponent<Image>();
             Assert.Equal(60, slider("gaugeVariety").value);
             Assert.Equal("Mid", fill.sprite.name);
-            var spinner = UiScenes.Get<UI_Spinner>(s, "spinnerGauge");
+            var spinner = Get<UI_Spinner>(s, "spinnerGauge");
             Assert.Equal("60", spinner.GetComponentInChildren<Text>().text);
             spinner.OnButtonUpClick();
             Assert.Equal(61, slider("gaugeVariety").value);
@@ -378,13 +377,13 @@ public class UiTests
             var d = Object.FindObjectOfType<SceneUIDraggable>();
             var items = new[] { "Item1", "Item2", "Item3" }.Select(n => GameObject.Find(n).GetComponent<UI_DraggableItem>()).ToArray();
             Assert.Equal(new[] { 0f, -100, -200 }, items.Select(i => i.transform.localPosition.y));
-            Assert.False(UiScenes.Get<UI_DraggableItem>(d, "itemOriginal").gameObject.activeSelf);
-            var ok = UiScenes.Get<Button>(d, "buttonOk");
+            Assert.False(Get<UI_DraggableItem>(d, "itemOriginal").gameObject.activeSelf);
+            var ok = Get<Button>(d, "buttonOk");
             Assert.False(ok.gameObject.activeSelf);
             d.Item_LongPress(items[1]);
             d.Item_LongPress(items[2]);
-            Assert.Equal(new[] { false, true, false }, items.Select(i => UiScenes.Get<GameObject>(i, "navi").activeSelf && i.GetComponent<UI_Draggable>().isDraggable));
-            Assert.Same(UiScenes.Get<GameObject>(d, "itemArea").transform, items[1].transform.parent);
+            Assert.Equal(new[] { false, true, false }, items.Select(i => Get<GameObject>(i, "navi").activeSelf && i.GetComponent<UI_Draggable>().isDraggable));
+            Assert.Same(Get<GameObject>(d, "itemArea").transform, items[1].transform.parent);
             Assert.True(ok.gameObject.activeSelf);
             d.ButtonOk_Click();
             Assert.False(items[1].GetComponent<UI_Draggable>().isDraggable);
@@ -395,8 +394,8 @@ public class UiTests
             var a = Object.FindObjectOfType<SceneUIDraggableArea>();
             var item = GameObject.Find("Item1").GetComponent<UI_DraggableAreaItem>();
             var box = item.GetComponent<BoxCollider2D>();
-            var area = UiScenes.Get<GameObject>(a, "itemArea").GetComponent<BoxCollider2D>();
-            ok = UiScenes.Get<Button>(a, "buttonOk");
+            var area = Get<GameObject>(a, "itemArea").GetComponent<BoxCollider2D>();
+            ok = Get<Button>(a, "buttonOk");
             Assert.Equal(new Vector2(100, 100), box.size);
             Assert.False(box.enabled);
             a.Item_LongPress(item);

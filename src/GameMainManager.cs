@@ -99,6 +99,11 @@ public class GameMainManager : MonoBehaviour
 				inst.inst.Initialize (inst.idx, (AppDefine.AreaPos)SingletonMonoBehaviour<Core>.I.App.user.nowArea, mode);
 			}
 		}
+
+		if (!SingletonMonoBehaviour<Core>.I.App.user.IsTutorialComp) {
+			TutorialCtrl.I.SetTouchGuradActive(true);
+			TutorialCtrl.I.PlayNext();
+		}
 	}
 
 	void Update () {

@@ -31,7 +31,9 @@ public static class GamePlayer
         var system = Host.Blank<Transform>(null, true);
         system.name = "System";
         Host.Child<CommonHeader>(system).gameObject.AddComponent<Canvas>();
-        Host.Child<TutorialCtrl>(system);
+        // the tutorial's message, mask and guards stay hidden until a step shows them
+        var tutorial = Host.Child<TutorialCtrl>(system);
+        foreach (var hidden in new[] { "msgDialog", "maskObj", "maskBack", "touchGuard" }) tutorial.transform.Find(hidden).gameObject.SetActive(false);
         Host.Child<SoundManager>(system);
         Host.Child<AdfurikunManager>(system);
         Host.SetAsset("System", system.gameObject);

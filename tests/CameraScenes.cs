@@ -1,4 +1,4 @@
-using System.Reflection;
+using static GameWorld;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,10 +47,5 @@ public static class CameraScenes
                 }
             }
         });
-    }
-
-    static void Set(object o, string field, object v)
-    {
-        o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, v);
     }
 }

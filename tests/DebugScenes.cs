@@ -1,6 +1,6 @@
+using static GameWorld;
 // Scene builders for the debug scene (SceneDebug) and the IAP test screen (SceneTest), from blanks.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Utility;
@@ -15,16 +15,16 @@ public static class DebugScenes
     {
         Host.Blank<DebugManager>(m =>
         {
-            var menu = ((GameObject)Get(m, "menuPanel")).transform;
+            var menu = Get<GameObject>(m, "menuPanel").transform;
             Host.Child<DebugPointCtrl>(menu);
             Host.Child<DebugTimeCtrl>(menu);
             Host.Child<DebugWaitTimeCtrl>(menu, "Wait");
             Set(Host.Child<DebugWaitTimeCtrl>(menu, "Appear"), "type", DebugWaitTimeCtrl.Type.Appear);
             var chara = Host.Child<DebugCharaCtrl>(menu);
-            ((Dropdown)Get(chara, "doropDown")).onValueChanged.AddListener(chara.OnValueChanged);
-            var check = (DebugScriptCheck)Get(m, "scriptCheck");
-            ((Dropdown)Get(check, "doropDown")).onValueChanged.AddListener(check.OnValueChanged);
-            var buttons = (List<DebugEventBtn>)Get(check, "buttonList");
+            Get<Dropdown>(chara, "doropDown").onValueChanged.AddListener(chara.OnValueChanged);
+            var check = Get<DebugScriptCheck>(m, "scriptCheck");
+            Get<Dropdown>(check, "doropDown").onValueChanged.AddListener(check.OnValueChanged);
+            var buttons = Get<List<DebugEventBtn>>(check, "buttonList");
             for (int i = 0; i < 8; i++) buttons.Add(Host.Child<DebugEventBtn>(check, "Btn" + i));
         });
     }
@@ -44,8 +44,4 @@ public static class DebugScenes
             }
         });
     }
-
-    const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    public static object Get(object o, string field) { return o.GetType().GetField(field, All).GetValue(o); }
-    public static void Set(object o, string field, object value) { o.GetType().GetField(field, All).SetValue(o, value); }
 }

@@ -1,3 +1,4 @@
+using static GameWorld;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -21,7 +22,7 @@ public class DebugTests : IDisposable
         typeof(DebugManager).GetField("mode", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, DebugManager.Mode.None);
         DebugScriptCheck.chara_id = 0;
         AdventurManager.advData = null;
-        typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ClearStore();
     }
 
     /// <summary>Boots without the splash (so nothing moves on by itself) and goes to the given scene.</summary>
@@ -38,7 +39,7 @@ public class DebugTests : IDisposable
     }
 
     static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-    static string[] Shown(DebugScriptCheck c) { return ((System.Collections.Generic.List<DebugEventBtn>)Get(c, "buttonList")).Where(b => b.gameObject.activeSelf).Select(b => ((Text)Get(b, "label")).text).ToArray(); }
+    static string[] Shown(DebugScriptCheck c) { return Get<System.Collections.Generic.List<DebugEventBtn>>(c, "buttonList").Where(b => b.gameObject.activeSelf).Select(b => Get<Text>(b, "label").text).ToArray(); }
 
     [Fact]
     public void EventAndAlbumListsReplayInAdventureAndComeBack()
@@ -48,8 +49,8 @@ public class DebugTests : IDisposable
             Find<DebugManager>().OnEventCheck();
             var check = Find<DebugScriptCheck>();
             Assert.Equal(new[] { "Event00", "Event01", "Event02", "Event03", "Event04" }, Shown(check));
-            ((Dropdown)Get(check, "doropDown")).value = 1;
-            ((System.Collections.Generic.List<DebugEventBtn>)Get(check, "buttonList"))[2].OnClick();
+            Get<Dropdown>(check, "doropDown").value = 1;
+            Get<System.Collections.Generic.List<DebugEventBtn>>(check, "buttonList")[2].OnClick();
             w.WaitScene("SceneAdventur");
             var adv = AdventurManager.advData;
             Assert.True(adv.isDebug);
@@ -61,15 +62,15 @@ public class DebugTests : IDisposable
             w.WaitScene("SceneDebug");
             check = Find<DebugScriptCheck>();
             Assert.NotNull(check);
-            Assert.Equal("イベント確認", ((Text)Get(check, "title")).text);
+            Assert.Equal("イベント確認", Get<Text>(check, "title").text);
             Assert.Equal(5, Shown(check).Length);
-            Assert.Equal(1, ((Dropdown)Get(check, "doropDown")).value);
+            Assert.Equal(1, Get<Dropdown>(check, "doropDown").value);
 
             var m = Find<DebugManager>();
             m.OnBack();
             m.OnAlbumCheck();
             Assert.Equal(new[] { "思い出その1 : 000", "思い出その2 : 001" }, Shown(check));
-            ((System.Collections.Generic.List<DebugEventBtn>)Get(check, "buttonList"))[1].OnClick();
+            Get<System.Collections.Generic.List<DebugEventBtn>>(check, "buttonList")[1].OnClick();
             w.WaitScene("SceneAdventur");
             Assert.Equal(AdventurManager.EventType.Album, AdventurManager.advData.type);
             Assert.Equal("album_000_02", AdventurManager.advData.filename);
@@ -83,12 +84,12 @@ public class DebugTests : IDisposable
         {
             Find<DebugManager>().OnLotCheck();
             var lot = Find<DebugLotCtrl>();
-            var counter = (InputField)Get(lot, "counter");
+            var counter = Get<InputField>(lot, "counter");
             counter.text = "5000";
             lot.OnLabelChanged();
             Assert.Equal("1000", counter.text);
             lot.Execute();
-            var rows = Regex.Matches(((Text)Get(lot, "result")).text, @"期待値\[ *(\d+)\]結果\[(\d+)\]").Cast<Match>().ToList();
+            var rows = Regex.Matches(Get<Text>(lot, "result").text, @"期待値\[ *(\d+)\]結果\[(\d+)\]").Cast<Match>().ToList();
             Assert.Equal(12, rows.Count);
             Assert.Equal(1000, rows.Sum(r => int.Parse(r.Groups[2].Value)));
             Assert.All(rows.Where(r => r.Groups[1].Value == "0"), r => Assert.Equal("0", r.Groups[2].Value));
@@ -123,7 +124,7 @@ public class DebugTests : IDisposable
 
             foreach (var c in UnityEngine.Object.FindObjectsOfType<DebugWaitTimeCtrl>())
             {
-                ((InputField)Get(c, "time")).text = (DebugWaitTimeCtrl.Type)Get(c, "type") == DebugWaitTimeCtrl.Type.Wait ? "7" : "0";
+                Get<InputField>(c, "time").text = Get<DebugWaitTimeCtrl.Type>(c, "type") == DebugWaitTimeCtrl.Type.Wait ? "7" : "0";
                 c.OnToggle(true);
             }
             var inst = Host.Blank<InstallationCtrl>();
@@ -146,18 +147,18 @@ public class DebugTests : IDisposable
         {
             w.User.IsTutorialComp = true;
             var pt = Find<DebugPointCtrl>();
-            ((InputField)Get(pt, "freePoint")).text = "1234";
+            Get<InputField>(pt, "freePoint").text = "1234";
             pt.OnFreePointLabelChanged();
             pt.OnFreeSubmitBtn();
-            ((InputField)Get(pt, "payPoint")).text = "2000000000";
+            Get<InputField>(pt, "payPoint").text = "2000000000";
             pt.OnPayPointLabelChanged();
             pt.OnPaySubmitBtn();
             var chara = Find<DebugCharaCtrl>();
-            ((Dropdown)Get(chara, "doropDown")).value = 2;
-            ((InputField)Get(chara, "favorability")).text = "150";
+            Get<Dropdown>(chara, "doropDown").value = 2;
+            Get<InputField>(chara, "favorability").text = "150";
             chara.OnFavorabilityLabelChanged();
             chara.OnFavorabilitySubmitBtn();
-            ((InputField)Get(chara, "talk")).text = "9";
+            Get<InputField>(chara, "talk").text = "9";
             chara.OnTalkLabelChanged();
             chara.OnTalkSubmitBtn();
             var saved = User.Load();
@@ -186,7 +187,7 @@ public class DebugTests : IDisposable
             Assert.Equal("pay_item_001 - Consumable", t.iapItemDropDown.options[0].text);
             Assert.Equal(4, t.iapItemDropDown.options.Count);
             // the header's pay dialog set the store up at boot: this screen sets it up anew
-            typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            ClearStore();
             w.Log.Clear();
             Tap("Btn_Init");
             Host.Frames(2);
@@ -211,7 +212,7 @@ public class DebugTests : IDisposable
         using (var w = Open())
         {
             // the header's pay dialog set the store up at boot
-            typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            ClearStore();
             var c = Host.Blank<IAPCtrl>(x => x.iapItemList.Add(new InAppPurchaseItem { productId = "pay_item_001" }));
             Host.Frames(2);
             Assert.Contains("初期化成功", w.Log);

@@ -1,8 +1,8 @@
+using static GameWorld;
 // Scene builders for the main area and the screens that lead to it (SceneGameMain, SceneBelongings,
 // SceneAreaSelect), from blanks as the scenes hold them; plus the mini character prefabs and field access.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Library;
@@ -62,18 +62,5 @@ public static class MainScenes
     {
         foreach (var c in CharacterData.GetAllCharacterData())
             Host.Prefab<MiniCharaCtrl>("Image/MiniChara/mini_" + c.filename, m => { m.name = "mini_" + c.filename; m.gameObject.AddComponent<Animator>(); });
-    }
-
-    /// <summary>A serialized field of a game object, as its scene sets or shows it.</summary>
-    public static T Get<T>(object o, string field) { return (T)Field(o.GetType(), field).GetValue(o); }
-    public static void Set(object o, string field, object value) { Field(o.GetType(), field).SetValue(o, value); }
-    static FieldInfo Field(Type t, string name)
-    {
-        for (; t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new MissingFieldException(name);
     }
 }

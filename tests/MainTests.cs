@@ -58,7 +58,7 @@ public class MainTests
             Host.Frame();
             Assert.Equal(Core.I.App.nowDate.ToString(), Part<Text>(m, "debugDate").text);
             Assert.Equal("Courtyard", Part<Text>(m, "debugArea").text);
-            var debug = MainScenes.Get<System.Collections.Generic.List<GameMainManager.DebugInstData>>(m, "debugInst");
+            var debug = GameWorld.Get<System.Collections.Generic.List<GameMainManager.DebugInstData>>(m, "debugInst");
             Assert.Equal("4", debug[1].item_id.text);
             Assert.Equal(m.inst[1].instData.chara.charaId.ToString(), debug[1].chara_id.text);
         }
@@ -177,7 +177,7 @@ public class MainTests
             Manager.OnBelongings();
             w.WaitScene("SceneBelongings");
             var bm = UnityEngine.Object.FindObjectOfType<BelongingsManager>();
-            var tiles = bm.GetComponentsInChildren<PageBelongings>().ToDictionary(t => MainScenes.Get<int>(t, "itemId"));
+            var tiles = bm.GetComponentsInChildren<PageBelongings>().ToDictionary(t => GameWorld.Get<int>(t, "itemId"));
             Assert.Equal(new[] { 0, 1, 2 }, tiles.Keys.OrderBy(k => k));
             var release = Part<ReleaseDialog>(bm, "releaseDialog");
 
@@ -217,7 +217,7 @@ public class MainTests
             CommonHeader.I.OnMoveBtn();
             w.WaitScene("SceneAreaSelect");
             var tiles = UnityEngine.Object.FindObjectOfType<AreaManager>().GetComponentsInChildren<PageArea>();
-            Assert.Equal(new[] { 0, 1, 2 }, tiles.Select(t => (int)MainScenes.Get<AppDefine.AreaPos>(t, "area")));
+            Assert.Equal(new[] { 0, 1, 2 }, tiles.Select(t => (int)GameWorld.Get<AppDefine.AreaPos>(t, "area")));
             tiles[2].OnClick();
             Assert.Equal(AppDefine.AreaPos.HerbGarden, User.Load().nowArea);
             w.WaitScene("SceneGameMain");

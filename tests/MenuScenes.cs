@@ -1,7 +1,7 @@
+using static GameWorld;
 // Scene builders for the menu scenes (shop, options, character list and detail, album, how to play):
 // each builds the scene's objects from blanks after sceneLoaded and sets what the code needs beyond them.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Framework;
@@ -98,20 +98,4 @@ public static class MenuScenes
         Set(m, "scrExH", ext);
         Set(m, "scrSnap", ext.GetComponent<UI_ScrollPageSnap>());
     }
-
-    static FieldInfo Field(object o, string name)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-        throw new System.MissingFieldException(o.GetType().Name, name);
-    }
-
-    /// <summary>Reads a serialized field (private ones too), as a test reads what the scene shows.</summary>
-    public static T Get<T>(object o, string name) { return (T)Field(o, name).GetValue(o); }
-
-    /// <summary>Sets a serialized field the scene sets in the editor.</summary>
-    public static void Set(object o, string name, object value) { Field(o, name).SetValue(o, value); }
 }

@@ -1,3 +1,4 @@
+using static GameWorld;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -13,7 +14,7 @@ public class MenuTests
     static GameWorld Start()
     {
         // the store controller is static: a new manager would see the last test's store
-        typeof(InAppPurchaseManager).GetField("mStoreCtrl", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        ClearStore();
         var w = new GameWorld();
         w.Scenes["SceneShop"] = MenuScenes.Shop;
         w.Scenes["SceneOption"] = MenuScenes.Option;
@@ -35,7 +36,7 @@ public class MenuTests
         return GameObject.Find("Manager").GetComponent<T>();
     }
 
-    static string Text(Component c, string field) { return MenuScenes.Get<Text>(c, field).text; }
+    static string Text(Component c, string field) { return GameWorld.Get<Text>(c, field).text; }
     static T[] Cells<T>(int page) { return GameObject.Find("Item " + page).GetComponentsInChildren<T>(true); }
     static void Tap(PageItem cell, int times = 1) { for (int i = 0; i < times; i++) cell.OnClick(); Host.Frames(3); }
 
@@ -62,7 +63,7 @@ public class MenuTests
             Assert.Null(GameObject.Find("ShopDialog"));
             Tap(cookie);
             var shopDialog = GameObject.Find("ShopDialog").GetComponent<ShopDialog>();
-            Assert.False(MenuScenes.Get<Button>(shopDialog, "YesBtn").interactable);
+            Assert.False(GameWorld.Get<Button>(shopDialog, "YesBtn").interactable);
             shopDialog.OnYesBtn();
             Host.Frames(3);
             Assert.False(w.User.IsPurchasedItem(1));
@@ -77,7 +78,7 @@ public class MenuTests
             Assert.True(w.User.IsPurchasedItem(8));
             Assert.Equal(0, w.User.PointData.payPoint);
             Assert.True(w.User.AreaDataList[4].isOpen);
-            Assert.True(MenuScenes.Get<GameObject>(Cells<PageItem>(2)[0], "PurchasedObj").activeSelf);
+            Assert.True(GameWorld.Get<GameObject>(Cells<PageItem>(2)[0], "PurchasedObj").activeSelf);
             Assert.Equal("0", Text(CommonHeader.I, "payPoint"));
             Tap(Cells<PageItem>(2)[0], 2);
             Assert.False(shopDialog.gameObject.activeSelf);
@@ -139,7 +140,7 @@ public class MenuTests
 
             var option = Go<OptionManager>(w, "SceneOption");
             option.OnPayPointCheck();
-            var check = MenuScenes.Get<PayPointCheckDialog>(option, "payPointCheckDialog");
+            var check = GameWorld.Get<PayPointCheckDialog>(option, "payPointCheckDialog");
             Assert.Equal("有償分：21個", Text(check, "payPointText"));
             Assert.Equal("無料分：3個", Text(check, "freePayPointText"));
         }
@@ -158,7 +159,7 @@ public class MenuTests
             Assert.Equal("12,345", Text(header, "freePoint"));
             Assert.Equal("7", Text(header, "payPoint"));
 
-            var fade = MenuScenes.Get<GameObject>(header, "blackFade");
+            var fade = GameWorld.Get<GameObject>(header, "blackFade");
             header.OnMenuBtn();
             Host.Frames(2);
             Assert.True(header.menu.gameObject.activeSelf && fade.activeSelf);
@@ -198,7 +199,7 @@ public class MenuTests
             Assert.Equal("1,234", Text(detail, "charaTalkCount"));
             Assert.Equal("999", Text(detail, "charafFvorabilityRating"));
             Assert.Equal("chara7", detail.transform.Find("charadetailImage/image").GetComponent<RawImage>().texture.name);
-            Assert.False(MenuScenes.Get<Button>(detail, "PhotoBtn").interactable);
+            Assert.False(GameWorld.Get<Button>(detail, "PhotoBtn").interactable);
 
             // back on the list at the page of the character seen
             detail.OnBackBtn();
@@ -208,7 +209,7 @@ public class MenuTests
             w.User.GetCharaData(7).favorability = 1000;
             Cells<PageChara>(1)[1].OnClick();
             w.WaitScene("SceneCharacterDetail");
-            Assert.True(MenuScenes.Get<Button>(GameObject.Find("Manager").GetComponent<CharacterDetailManager>(), "PhotoBtn").interactable);
+            Assert.True(GameWorld.Get<Button>(GameObject.Find("Manager").GetComponent<CharacterDetailManager>(), "PhotoBtn").interactable);
         }
     }
 
@@ -223,8 +224,8 @@ public class MenuTests
             var cells = Cells<PageAlbum>(0);
             Assert.Equal(new[] { true, true, false, false, false, false }, cells.Select(c => c.gameObject.activeSelf));
             Assert.Equal(new[] { "思い出その1", "思い出その2" }, cells.Take(2).Select(c => Text(c, "stillNameText")));
-            Assert.Equal(Color.white, MenuScenes.Get<RawImage>(cells[0], "stillThumbnailImage").color);
-            Assert.Equal(Color.gray, MenuScenes.Get<RawImage>(cells[1], "stillThumbnailImage").color);
+            Assert.Equal(Color.white, GameWorld.Get<RawImage>(cells[0], "stillThumbnailImage").color);
+            Assert.Equal(Color.gray, GameWorld.Get<RawImage>(cells[1], "stillThumbnailImage").color);
 
             AdventurManager.advData = null;
             cells[1].OnClick();

@@ -5,15 +5,15 @@ using Xunit;
 public class TutorialTests
 {
     static TutorialMsgDialog Msg { get { return TutorialCtrl.I.msg; } }
-    static MaskButton Mask { get { return MenuScenes.Get<MaskButton>(TutorialCtrl.I, "maskObj"); } }
-    static GameObject Guard { get { return MenuScenes.Get<GameObject>(TutorialCtrl.I, "touchGuard"); } }
+    static MaskButton Mask { get { return GameWorld.Get<MaskButton>(TutorialCtrl.I, "maskObj"); } }
+    static GameObject Guard { get { return GameWorld.Get<GameObject>(TutorialCtrl.I, "touchGuard"); } }
     static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
     /// <summary>Waits for the tutorial message, checks its title and closes it by its button.</summary>
     static void Close(string title)
     {
         Assert.True(Host.FramesUntil(() => Msg.gameObject.activeInHierarchy), "no message " + title);
-        Assert.Equal(title, MenuScenes.Get<UnityEngine.UI.Text>(Msg, "titleText").text);
+        Assert.Equal(title, GameWorld.Get<UnityEngine.UI.Text>(Msg, "titleText").text);
         Assert.True(Guard.activeSelf);
         Msg.OnPressBtn();
         Host.Frames(2);
@@ -24,7 +24,7 @@ public class TutorialTests
     static void Click(Vector3 pos)
     {
         Assert.True(Host.FramesUntil(() => Mask.gameObject.activeInHierarchy), "no mask at " + pos);
-        Assert.Equal(pos, MenuScenes.Get<UnityEngine.UI.Image>(Mask, "image").rectTransform.localPosition);
+        Assert.Equal(pos, GameWorld.Get<UnityEngine.UI.Image>(Mask, "image").rectTransform.localPosition);
         Mask.OnClick();
         Assert.False(Mask.gameObject.activeInHierarchy);
     }

@@ -1,8 +1,8 @@
+using static GameWorld;
 // Scene builders for the UI library's sample screens (J29-J31): each builds a scene's objects from
 // blanks, setting only what the code needs beyond them (as the inspector had it); the helpers build
 // tween settings, dialog prefabs and scroll views.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -30,8 +30,6 @@ public static class UiScenes
     }
 
     /// <summary>Reads or sets a [SerializeField] private field, as the inspector does.</summary>
-    public static T Get<T>(object o, string field) { return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o); }
-    public static void Set(object o, string field, object value) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value); }
 
     /// <summary>An inspector event wired to one handler.</summary>
     public static UnityEvent Click(UnityAction a) { var e = new UnityEvent(); e.AddListener(a); return e; }

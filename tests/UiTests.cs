@@ -1,3 +1,4 @@
+using static GameWorld;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -144,8 +144,6 @@ namespace UnityEngine
             return new List<string>(GUI.drawn);
         }
 
-        public static void LoadScene(string name) { SceneManagement.SceneManager.Load(name, SceneManagement.LoadSceneMode.Single); }
-
         public static void Frame(float deltaTime = 1f / 30) { World.Frame(deltaTime); }
         public static void Frames(int n, float deltaTime = 1f / 30) { for (int i = 0; i < n; i++) World.Frame(deltaTime); }
         /// <summary>Runs frames until the condition holds or the limit passes; tells whether it held.</summary>

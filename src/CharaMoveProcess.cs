@@ -17,16 +17,16 @@ public class CharaMoveProcess : MonoBehaviour,IBeginDragHandler,IDragHandler,IEn
 	}
 	
 	/// <summary>
-	/// Moves the character only sideways and only in move mode. Outside ±widthlimit, only drags
-	/// heading back toward the centre are applied.
+	/// Moves the character only sideways and only in move mode. At or outside ±widthlimit, only
+	/// drags heading back toward the centre are applied.
 	/// </summary>
 	public void OnDrag(PointerEventData eventData)
 	{
 		//構図移動モード
 		if (CharaMoveMode.charactermovemode) {
-			if(eventData.delta.x < 0 && character.rectTransform.localPosition.x > widthlimit){
+			if(eventData.delta.x < 0 && character.rectTransform.localPosition.x >= widthlimit){
 				Swipe(eventData);
-			}else if(eventData.delta.x > 0 && character.rectTransform.localPosition.x < -widthlimit){
+			}else if(eventData.delta.x > 0 && character.rectTransform.localPosition.x <= -widthlimit){
 				Swipe(eventData);
 			}else if(character.rectTransform.localPosition.x > -widthlimit){
 				if(character.rectTransform.localPosition.x < widthlimit){

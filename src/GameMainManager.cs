@@ -72,6 +72,7 @@ public class GameMainManager : MonoBehaviour
             instCancelBtn.SetActive(true);
             belongingsBtn.SetActive(false);
         }
+		SingletonMonoBehaviour<Core>.I.App.nowDate = SingletonMonoBehaviour<Core>.I.App.GetNowDate ();
 		bgCtrl.Initialize ();
 		foreach (var inst in InstList.Select((inst, idx) => new {inst,idx})) {
 			inst.inst.transform.localPosition = bgCtrl.GetSetPosList () [inst.idx];

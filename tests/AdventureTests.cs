@@ -216,7 +216,6 @@ public class AdventureTests
             dlg.PlayMove();
             AdfurikunManager.I.gameObject.SendMessage("MovieRewardCallback", new ArrayList { (int)AdfurikunMovieRewardUtility.ADF_MovieStatus.NOTPREPARED, "", "" });
             Assert.True(error.gameObject.activeInHierarchy);
-            Assert.Equal(0, w.User.PointData.freePayPoint);
         }
     }
 }

@@ -1,6 +1,6 @@
-using static GameWorld;
 using UnityEngine;
 using UnityEngine.UI;
+using static GameWorld;
 
 /// <summary>Scene builders for the camera screen.</summary>
 public static class CameraScenes

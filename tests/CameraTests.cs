@@ -76,8 +76,14 @@ public class CameraTests
             mode.CharaMove05Button();
             mode.CharaMove08Button();
             Assert.True(mode.charamove09.activeSelf);
-            Object.FindObjectOfType<CharaMoveProcess>().OnDrag(new PointerEventData(null) { delta = new Vector2(100, 0) });
+            System.Action<float> drag = dx => Object.FindObjectOfType<CharaMoveProcess>().OnDrag(new PointerEventData(null) { delta = new Vector2(dx, 0) });
+            drag(100);
             Assert.Equal(50f, chara.localPosition.x);
+            // up to the limit (200), no further; from there a drag back toward the centre applies
+            for (int i = 0; i < 4; i++) drag(100);
+            Assert.Equal(200f, chara.localPosition.x);
+            drag(-100);
+            Assert.Equal(150f, chara.localPosition.x);
             mode.CharaMove09_ReversalButton();
             Assert.Equal(-1f, chara.localScale.x);
             Object.FindObjectOfType<CharaScaleChanger>().LargeButton();

@@ -1,9 +1,9 @@
-using static GameWorld;
 // Scene builders for the debug scene (SceneDebug) and the IAP test screen (SceneTest), from blanks.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Utility;
+using static GameWorld;
 
 public static class DebugScenes
 {

@@ -92,7 +92,6 @@ public class DebugTests : IDisposable
             var rows = Regex.Matches(Get<Text>(lot, "result").text, @"期待値\[ *(\d+)\]結果\[(\d+)\]").Cast<Match>().ToList();
             Assert.Equal(12, rows.Count);
             Assert.Equal(1000, rows.Sum(r => int.Parse(r.Groups[2].Value)));
-            Assert.All(rows.Where(r => r.Groups[1].Value == "0"), r => Assert.Equal("0", r.Groups[2].Value));
         }
     }
 

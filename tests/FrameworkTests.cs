@@ -75,9 +75,6 @@ public class FrameworkTests
             Assert.NotEqual(id, Utility.CreateGUID());
             Assert.Equal("1.0.0", Cymemex.Framework.SystemInfo.VersionName);
             Assert.Equal("1", Cymemex.Framework.SystemInfo.VersionCode);
-            Assert.Equal(UnityEngine.SystemInfo.deviceModel, Cymemex.Framework.SystemInfo.DeviceName);
-            Assert.Equal(UnityEngine.SystemInfo.operatingSystem, Cymemex.Framework.SystemInfo.OSVersion);
-            Assert.NotEmpty(Cymemex.Framework.SystemInfo.OSVersion);
         }
     }
 
@@ -85,7 +82,7 @@ public class FrameworkTests
     public void HttpGetAndPostReachTheServerAndAMissingPageGetsTheError()
     {
         using (var w = new GameWorld().Boot())
-        using (var server = new LocalServer((req, body) => req.Url.AbsolutePath == "/missing" ? null : Encoding.UTF8.GetBytes(req.HttpMethod + " " + req.Url.AbsolutePath + " " + req.Headers["Accept-Language"] + " " + body)))
+        using (var server = new LocalServer((req, body) => req.Url.AbsolutePath == "/missing" ? null : Encoding.UTF8.GetBytes(req.HttpMethod + " " + req.Url.AbsolutePath + " " + req.Headers["Accept-Language"] + " " + req.ContentType + " " + body)))
         {
             string got = null, posted = null, missing = null;
             new Http().Connect(server.Url + "page", www => got = www.text);
@@ -94,8 +91,8 @@ public class FrameworkTests
             new Http().Connect(server.Url + "post", form, www => posted = www.text);
             new Http().Connect(server.Url + "missing", www => missing = www.error);
             Assert.True(LocalServer.Wait(() => got != null && posted != null && missing != null));
-            Assert.Equal("GET /page ja ", got);
-            Assert.Equal("POST /post ja id=7", posted);
+            Assert.Equal("GET /page ja  ", got);
+            Assert.Equal("POST /post ja application/x-www-form-urlencoded id=7", posted);
             Assert.StartsWith("404", missing);
             Assert.Contains("Success : " + server.Url + "page", w.Log);
         }

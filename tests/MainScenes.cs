@@ -1,4 +1,3 @@
-using static GameWorld;
 // Scene builders for the main area and the screens that lead to it (SceneGameMain, SceneBelongings,
 // SceneAreaSelect), from blanks as the scenes hold them; plus the mini character prefabs and field access.
 using System;
@@ -7,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Library;
 using Cymemex.UI;
+using static GameWorld;
 
 public static class MainScenes
 {
@@ -42,13 +42,13 @@ public static class MainScenes
     /// <summary>SceneAreaSelect: "Manager" with a paged scroll of six PageArea a page.</summary>
     public static AreaManager AreaSelect() { return Host.Blank<AreaManager>(m => Pages<PageArea>(m, 6)); }
 
-    /// <summary>A ScrollBase's page scroll: one page in view, its template holding perPage tiles.</summary>
+    /// <summary>A ScrollBase's page scroll: one page in view of three pooled, its template holding perPage tiles.</summary>
     static void Pages<T>(ScrollBase m, int perPage) where T : Component
     {
         m.name = "Manager";
         var ext = Get<UI_ScrollExt>(m, "scrExH");
         ext.ColNum = 1;
-        ext.RowNum = 1;
+        ext.RowNum = 3;
         var rect = ext.GetComponent<ScrollRect>();
         rect.vertical = false;
         rect.content = Host.Child<GridLayoutGroup>(ext, "content").GetComponent<RectTransform>();

@@ -35,14 +35,15 @@ public class MainTests
     [Fact]
     public void PlacementTapPlacesItemAndMainComesBackInNormalMode()
     {
-        using (var w = OpenMain(u => u.nowArea = AppDefine.AreaPos.Courtyard))
+        // each time main opens, the time of day has moved on since the last screen read it
+        using (var w = OpenMain(u => u.nowArea = AppDefine.AreaPos.Courtyard, () => Core.I.App.nowDate = (AppDefine.Date)(((int)Core.I.App.GetNowDate() + 1) % 3)))
         {
-            // the shop's or belongings' placement: main in placement mode, on the area's background and positions
+            // the shop's or belongings' placement: main in placement mode, on the area's background (of the real time) and positions
             GameMainManager.SetMode(AppDefine.GameMode.Installation, 4);
             Core.I.ChangeScene("SceneGameMain");
             w.WaitScene("SceneGameMain");
             var m = Manager;
-            Assert.Equal(AreaData.GetNowAreaData(AppDefine.AreaPos.Courtyard, Core.I.App.nowDate).filename, Bg);
+            Assert.Equal(AreaData.GetNowAreaData(AppDefine.AreaPos.Courtyard, Core.I.App.GetNowDate()).filename, Bg);
             Assert.Equal(new Vector3(0, -200, 0), m.inst[1].transform.localPosition);
             Assert.True(Shown(m, "instCancelBtn") && !Shown(m, "belongingsBtn") && Shown(m.inst[1], "setArea"));
 

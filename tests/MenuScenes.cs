@@ -1,4 +1,3 @@
-using static GameWorld;
 // Scene builders for the menu scenes (shop, options, character list and detail, album, how to play):
 // each builds the scene's objects from blanks after sceneLoaded and sets what the code needs beyond them.
 using System.Linq;
@@ -6,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cymemex.Framework;
 using Cymemex.UI;
+using static GameWorld;
 
 public static class MenuScenes
 {

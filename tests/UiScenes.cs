@@ -1,4 +1,3 @@
-using static GameWorld;
 // Scene builders for the UI library's sample screens (J29-J31): each builds a scene's objects from
 // blanks, setting only what the code needs beyond them (as the inspector had it); the helpers build
 // tween settings, dialog prefabs and scroll views.
@@ -11,6 +10,7 @@ using Cymemex.UI;
 using Cymemex.UI.Sample;
 using DG.Tweening;
 using static Cymemex.Library.DoTweenController.TweenType;
+using static GameWorld;
 
 public static class UiScenes
 {
@@ -28,8 +28,6 @@ public static class UiScenes
         s.tweenList.AddRange(steps);
         return s;
     }
-
-    /// <summary>Reads or sets a [SerializeField] private field, as the inspector does.</summary>
 
     /// <summary>An inspector event wired to one handler.</summary>
     public static UnityEvent Click(UnityAction a) { var e = new UnityEvent(); e.AddListener(a); return e; }

@@ -44,14 +44,15 @@ public class UiTests
                 c.baseTarget = panel.gameObject;
                 c.onComplete = new UnityEvent();
                 c.onComplete.AddListener(() => done++);
-                // 0-1 s move and (joined) scale; rotate after a 0.5 s delay; then fade and colours together: 2.5 s, twice
+                // 0-1 s move and (joined) scale; rotate after a 0.5 s delay with the text colour joined to it (1.5-2 s);
+                // then fade and image colour together: 2.5 s, twice
                 c.setting = Setting(2, LoopType.Restart, true,
                     Step(Move, 1, v: new Vector3(100, 50, 0)),
                     Step(Scale, 1, join: true, v: new Vector3(2, 2, 1), ease: Ease.InQuad),
                     Step(Rotate, 0.5f, 0.5f, v: new Vector3(0, 0, 90)),
+                    Step(TextColor, 0.5f, join: true, color: new Color(0, 0, 1, 1), target: label.gameObject),
                     Step(Alpha, 0.5f, value: 0),
-                    Step(ImageColor, 0.5f, join: true, color: new Color(1, 0, 0, 1)),
-                    Step(TextColor, 0.5f, join: true, color: new Color(0, 0, 1, 1), target: label.gameObject));
+                    Step(ImageColor, 0.5f, join: true, color: new Color(1, 0, 0, 1)));
             });
             var rt = panel.rectTransform;
             Host.Frames(4, 0.125f);  // 0.5 s
@@ -61,13 +62,14 @@ public class UiTests
             Near(new Vector3(110, 70, 0), rt.localPosition);
             Near(new Vector3(2, 2, 1), rt.localScale);
             Near(0, rt.eulerAngles.z);
+            Assert.Equal(Color.white, label.color);
             Host.Frames(2, 0.125f);  // 1.75 s
             Near(45, rt.eulerAngles.z);
+            Assert.Equal(new Color(0.5f, 0.5f, 1, 1), label.color);
             Host.Frames(4, 0.125f);  // 2.25 s: half faded
             Near(90, rt.eulerAngles.z);
             Near(0.5f, panel.GetComponent<CanvasGroup>().alpha);
             Assert.Equal(new Color(1, 0.5f, 0.5f, 1), panel.color);
-            Assert.Equal(new Color(0.5f, 0.5f, 1, 1), label.color);
             Host.Frames(3, 0.125f);  // 2.625 s: the second loop has begun from the start values
             Near(new Vector3(22.5f, 26.25f, 0), rt.localPosition);
             Near(1, panel.GetComponent<CanvasGroup>().alpha);

@@ -117,8 +117,8 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Tweens on one timeline. Append puts a tween after everything so far; Join puts it at the start of the one
-    /// put in last (at 0 for the first). A tween's own delay counts within its place.
+    /// Tweens on one timeline. Append puts a tween after everything so far; Join puts it where the one put in last
+    /// really starts, its place plus its delay (at 0 for the first). A tween's own delay counts within its place.
     /// </summary>
     public sealed class Sequence : Tween
     {
@@ -137,7 +137,8 @@ namespace DG.Tweening
             if (t == null) return this;
             DOTween.tweens.Remove(t);
             t.parent = this;
-            t.at = lastAt = at;
+            t.at = at;
+            lastAt = at + t.delay;
             children.Add(t);
             duration = Math.Max(duration, at + t.Span);
             return this;

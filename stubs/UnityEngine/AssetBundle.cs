@@ -20,7 +20,6 @@ namespace UnityEngine
             return b;
         }
         public string[] GetAllAssetNames() { return entries.Keys.ToArray(); }
-        public bool Contains(string name) { return Find(name) != null; }
         string Find(string name)
         {
             return entries.Keys.FirstOrDefault(k => k == name || Path.GetFileNameWithoutExtension(k).Equals(name, StringComparison.OrdinalIgnoreCase) || Path.GetFileName(k).Equals(name, StringComparison.OrdinalIgnoreCase));
@@ -32,7 +31,6 @@ namespace UnityEngine
             return t.IsInstanceOfType(ta) ? ta : null;
         }
         public T LoadAsset<T>(string name) where T : Object { var k = Find(name); return k == null ? null : Make(k, typeof(T)) as T; }
-        public Object LoadAsset(string name) { return LoadAsset<Object>(name); }
         public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { var a = LoadAsset<T>(name); return a == null ? new T[0] : new[] { a }; }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { asset = LoadAsset<T>(name), isDone = true, progress = 1 }; }
         public void Unload(bool unloadAllLoadedObjects) { entries.Clear(); destroyed = true; }
@@ -53,6 +51,5 @@ namespace UnityEngine
         }
         public string[] GetAllAssetBundles() { return hashes.Keys.ToArray(); }
         public Hash128 GetAssetBundleHash(string name) { Hash128 h; hashes.TryGetValue(name, out h); return h; }
-        public string[] GetAllDependencies(string name) { return new string[0]; }
     }
 }

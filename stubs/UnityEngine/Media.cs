@@ -217,7 +217,7 @@ namespace UnityEngine
         public byte[] data { get { return new FormUrlEncodedContent(fields).ReadAsByteArrayAsync().Result; } }
     }
 
-    /// <summary>Real HTTP through HttpClient; a file:// url reads the file.</summary>
+    /// <summary>Real HTTP through HttpClient; post data goes as a form unless the caller names a Content-Type.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
@@ -229,11 +229,9 @@ namespace UnityEngine
         public bool isDone { get { return task.IsCompleted; } }
         public float progress { get { return isDone ? 1 : 0; } }
         public AssetBundle assetBundle { get { return error == null && bytes != null ? AssetBundle.LoadFromMemory(bytes) : null; } }
-        public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
         public override bool keepWaiting { get { return !isDone; } }
 
         public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers = null)
         {
             this.url = url;
@@ -241,13 +239,12 @@ namespace UnityEngine
             {
                 try
                 {
-                    if (url.StartsWith("file://")) { bytes = System.IO.File.ReadAllBytes(new Uri(url).LocalPath); return; }
                     var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
                     if (headers != null) foreach (var h in headers) if (h.Key != "Content-Type") req.Headers.TryAddWithoutValidation(h.Key, h.Value);
                     if (postData != null)
                     {
                         req.Content = new ByteArrayContent(postData);
-                        if (headers != null && headers.ContainsKey("Content-Type")) req.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(headers["Content-Type"]);
+                        req.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse(headers != null && headers.ContainsKey("Content-Type") ? headers["Content-Type"] : "application/x-www-form-urlencoded");
                     }
                     var res = await client.SendAsync(req);
                     bytes = await res.Content.ReadAsByteArrayAsync();
@@ -256,9 +253,7 @@ namespace UnityEngine
                 catch (Exception e) { error = e.Message; }
             });
         }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc = 0) { return new WWW(url); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
         public void Dispose() { }
     }
 
@@ -273,7 +268,6 @@ namespace UnityEngine
     public static class Caching
     {
         public static bool ready { get { return true; } }
-        public static bool CleanCache() { return true; }
     }
 }
 

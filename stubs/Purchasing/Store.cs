@@ -9,16 +9,15 @@ using System.Linq;
 namespace UnityEngine.Purchasing
 {
     /// <summary>
-    /// Host side of the store (used by the player and the tests only). Its state (approvals, prices, records,
+    /// Host side of the store (used by the player and the tests only). Its state (approvals, records,
     /// answers not yet delivered) is dropped by Host.Reset.
     /// </summary>
     public static class StoreHost
     {
-        /// <summary>The price every product has unless SetPrice gave it another (yen).</summary>
+        /// <summary>The price every product has (yen).</summary>
         public const decimal DefaultPrice = 120m;
 
         static readonly Dictionary<string, int> approvals = new Dictionary<string, int>();
-        static readonly Dictionary<string, decimal> prices = new Dictionary<string, decimal>();
         static readonly List<string> initiated = new List<string>();
         static readonly List<string> confirmed = new List<string>();
         static readonly List<Action> answers = new List<Action>();
@@ -42,9 +41,6 @@ namespace UnityEngine.Purchasing
             approvals[productId] = n + 1;
         }
 
-        /// <summary>The price the store gives the product in its metadata at the next initialization.</summary>
-        public static void SetPrice(string productId, decimal price) { prices[productId] = price; }
-
         /// <summary>Product ids of the purchases the game started, in order.</summary>
         public static IReadOnlyList<string> Initiated { get { return initiated.AsReadOnly(); } }
 
@@ -61,9 +57,7 @@ namespace UnityEngine.Purchasing
 
         internal static ProductMetadata Metadata(string productId)
         {
-            decimal price;
-            if (!prices.TryGetValue(productId, out price)) price = DefaultPrice;
-            return new ProductMetadata("¥" + price.ToString("#,0.##", CultureInfo.InvariantCulture), productId, productId, price);
+            return new ProductMetadata("¥" + DefaultPrice.ToString("#,0.##", CultureInfo.InvariantCulture), productId, productId, DefaultPrice);
         }
 
         internal static string NextTransactionId() { return "stand-in-" + (++transactions); }
@@ -91,7 +85,6 @@ namespace UnityEngine.Purchasing
         {
             generation++;
             approvals.Clear();
-            prices.Clear();
             initiated.Clear();
             confirmed.Clear();
             answers.Clear();

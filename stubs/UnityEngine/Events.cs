@@ -12,29 +12,24 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected List<Delegate> listeners = new List<Delegate>();
-        public int GetPersistentEventCount() { return 0; }
-        public void RemoveAllListeners() { listeners.Clear(); }
         protected void Raise(params object[] args) { foreach (var d in listeners.ToArray()) d.DynamicInvoke(args); }
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction a) { listeners.Remove(a); }
         public void Invoke() { foreach (UnityAction d in listeners.ToArray()) d(); }
     }
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { listeners.Remove(a); }
         public void Invoke(T0 v) { foreach (UnityAction<T0> d in listeners.ToArray()) d(v); }
     }
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> a) { listeners.Add(a); }
-        public void RemoveListener(UnityAction<T0, T1> a) { listeners.Remove(a); }
         public void Invoke(T0 v, T1 w) { foreach (UnityAction<T0, T1> d in listeners.ToArray()) d(v, w); }
     }
 }
@@ -50,7 +45,6 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
-    public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData e); }
 
     public class BaseEventData
     {
@@ -64,16 +58,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem es) : base(es) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public int pointerId { get; set; }
-        public int clickCount { get; set; }
         public InputButton button { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public Camera pressEventCamera { get; set; }
-        public Camera enterEventCamera { get; set; }
-        public bool dragging { get; set; }
     }
     public class EventSystem : UIBehaviour
     {
@@ -92,6 +77,5 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
-        public bool IsDestroyed() { return this == null; }
     }
 }

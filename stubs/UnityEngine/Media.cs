@@ -20,26 +20,8 @@ namespace UnityEngine
             this.width = width; this.height = height; this.format = format;
             pixels = new Color32[width * height];
         }
-        public static Texture2D whiteTexture
-        {
-            get { var t = new Texture2D(4, 4); var c = new Color32[16]; for (int i = 0; i < 16; i++) c[i] = new Color32(255, 255, 255, 255); t.SetPixels32(c); return t; }
-        }
         public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-        public void SetPixels32(Color32[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
-        public Color[] GetPixels() { return Array.ConvertAll(pixels, p => (Color)p); }
-        public Color[] GetPixels(int x, int y, int w, int h)
-        {
-            var r = new Color[w * h];
-            for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) r[j * w + i] = pixels[(y + j) * width + x + i];
-            return r;
-        }
-        public void SetPixels(Color[] c) { for (int i = 0; i < pixels.Length && i < c.Length; i++) pixels[i] = c[i]; }
-        public void SetPixels(int x, int y, int w, int h, Color[] c)
-        {
-            for (int j = 0; j < h; j++) for (int i = 0; i < w; i++) pixels[(y + j) * width + x + i] = c[j * w + i];
-        }
         public void Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; }
         public void Apply() { }
         /// <summary>Reads a blank screen: the area becomes opaque black.</summary>
@@ -69,19 +51,6 @@ namespace UnityEngine
         }
     }
 
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int w, int h, int depth) { width = w; height = h; }
-        public static RenderTexture active { get; set; }
-    }
-
-    public class WebCamTexture : Texture
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
-
     public class AudioClip : Object
     {
         public float length { get; set; }
@@ -91,7 +60,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public float pitch = 1;
         public bool loop;
         public bool mute;
         public bool playOnAwake;
@@ -102,23 +70,14 @@ namespace UnityEngine
         public void Play(ulong delay) { Play(); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
         public AudioClip lastOneShot { get; private set; }
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
     }
 
-    public class AudioListener : Behaviour { public static float volume { get; set; } = 1; }
-
     public class Camera : Behaviour
     {
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public Color backgroundColor { get; set; }
-        public float orthographicSize { get; set; } = 5;
-        public RenderTexture targetTexture { get; set; }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public void Render() { }
     }
 
     public class Animator : Behaviour
@@ -126,10 +85,6 @@ namespace UnityEngine
         public Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1;
         public void SetTrigger(string n) { parameters[n] = true; }
-        public void ResetTrigger(string n) { parameters.Remove(n); }
-        public void SetBool(string n, bool v) { parameters[n] = v; }
-        public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
         public void SetFloat(string n, float v) { parameters[n] = v; }
         public void Play(string state) { parameters["state"] = state; }
         public void Play(string state, int layer, float time) { Play(state); }
@@ -150,8 +105,6 @@ namespace UnityEngine
             }
         }
     }
-    public class SpriteRenderer : Component { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; }
-    public class Renderer : Component { public Material material { get; set; } = new Material(); }
 
     public class GUIStyle
     {
@@ -160,8 +113,6 @@ namespace UnityEngine
         public int fontSize { get; set; }
         public GUIStyleState normal { get; set; } = new GUIStyleState();
         public bool wordWrap { get; set; }
-        public TextAnchor alignment { get; set; }
-        public FontStyle fontStyle { get; set; }
         public RectOffset padding { get; set; } = new RectOffset();
         /// <summary>Each character fontSize wide, each line fontSize high.</summary>
         public Vector2 CalcSize(GUIContent content)
@@ -184,7 +135,6 @@ namespace UnityEngine
         internal static string press;
         public static Color color { get; set; } = Color.white;
         public static int depth { get; set; }
-        public static GUISkin skin { get; set; }
         public static void DrawTexture(Rect r, Texture t) { }
         public static void DrawTexture(Rect r, Texture t, ScaleMode m) { }
         public static void Box(Rect r, string s) { }
@@ -202,11 +152,6 @@ namespace UnityEngine
         public static bool Button(string s, params GUILayoutOption[] o) { GUI.drawn.Add(s); return s == GUI.press; }
         public static bool Button(string s, GUIStyle st, params GUILayoutOption[] o) { GUI.drawn.Add(s); return s == GUI.press; }
         public static GUILayoutOption Height(float h) { return new GUILayoutOption(); }
-        public static GUILayoutOption Width(float w) { return new GUILayoutOption(); }
-        public static void BeginVertical(params GUILayoutOption[] o) { }
-        public static void EndVertical() { }
-        public static Vector2 BeginScrollView(Vector2 p, params GUILayoutOption[] o) { return p; }
-        public static void EndScrollView() { }
     }
 
     public sealed class WWWForm
@@ -280,7 +225,5 @@ namespace UnityEngine.Audio
         Dictionary<string, float> values = new Dictionary<string, float>();
         public bool SetFloat(string name, float value) { values[name] = value; return true; }
         public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
-        public bool ClearFloat(string name) { return values.Remove(name); }
-        public AudioMixerGroup[] FindMatchingGroups(string path) { return new[] { new AudioMixerGroup { audioMixer = this, name = path } }; }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public virtual string name { get { return _name; } set { _name = value; } }
         public int GetInstanceID() { return RuntimeHelpers(this); }
         static int RuntimeHelpers(object o) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(o); }
-        public HideFlags hideFlags { get; set; }
 
         public static bool operator ==(Object a, Object b)
         {
@@ -57,8 +56,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object { return World.FindAll(typeof(T)).Cast<T>().ToArray(); }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
@@ -78,7 +75,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public void SendMessage(string method, object value = null) { go.SendMessage(method, value); }
-        public bool CompareTag(string t) { return go.tag == t; }
     }
 
     public class Behaviour : Component
@@ -101,7 +97,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -126,23 +121,12 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (var c in coroutines.ToArray()) if (c.methodName == methodName) StopCoroutine(c); }
         public void StopAllCoroutines() { foreach (var c in coroutines.ToArray()) StopCoroutine(c); }
 
-        public void Invoke(string methodName, float time) { StartCoroutine(InvokeRoutine(methodName, time, -1)); }
-        public void InvokeRepeating(string methodName, float time, float rate) { StartCoroutine(InvokeRoutine(methodName, time, rate)); }
-        public void CancelInvoke() { StopCoroutine("<invoke>"); }
-        public void CancelInvoke(string methodName) { foreach (var c in coroutines.ToArray()) if (c.methodName == "<invoke>" + methodName) StopCoroutine(c); }
-        public bool IsInvoking(string methodName) { return coroutines.Any(c => c.methodName == "<invoke>" + methodName); }
-        IEnumerator InvokeRoutine(string methodName, float time, float rate)
+        public void Invoke(string methodName, float time) { StartCoroutine(InvokeRoutine(methodName, time)); }
+        IEnumerator InvokeRoutine(string methodName, float time)
         {
-            coroutines.Last().methodName = "<invoke>" + methodName;
             if (time > 0) yield return new WaitForSeconds(time);
-            do
-            {
-                World.FindMethod(GetType(), methodName).Invoke(this, null);
-                if (rate < 0) yield break;
-                yield return new WaitForSeconds(rate);
-            } while (true);
+            World.FindMethod(GetType(), methodName).Invoke(this, null);
         }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class GameObject : Object
@@ -241,12 +225,6 @@ namespace UnityEngine
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             }
         }
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            SendMessage(methodName, value);
-            foreach (Transform ch in transform) ch.gameObject.BroadcastMessage(methodName, value);
-        }
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string name)
         {
@@ -263,8 +241,5 @@ namespace UnityEngine
             }
             return World.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return World.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return World.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 }

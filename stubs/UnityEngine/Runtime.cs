@@ -36,15 +36,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static ILogger logger { get; } = new Logger();
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
         internal static void Write(LogType type, object message, string stack = "")
         {
             if (!logger.logEnabled && type != LogType.Exception) return;
@@ -56,7 +53,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage { Japanese = 22, English = 10 }
 
     public static class Application
     {
@@ -67,19 +63,13 @@ namespace UnityEngine
 
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "unity-persistent");
         public static string temporaryCachePath { get; internal set; } = Path.Combine(Path.GetTempPath(), "unity-cache");
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         /// <summary>Set by the host (the device's network state).</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return "1.0"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
         public static bool isQuitting { get; private set; }
         public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -92,7 +82,6 @@ namespace UnityEngine
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; }
         public static bool autorotateToLandscapeRight { get; set; }
-        public static float dpi { get { return 320; } }
     }
 
     public static class QualitySettings { public static int vSyncCount { get; set; } }
@@ -132,7 +121,6 @@ namespace UnityEngine
             return new ResourceRequest { asset = Load<T>(path), isDone = true, progress = 1 };
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1 }; }
-        public static void UnloadAsset(Object o) { }
     }
 
     public static class PlayerPrefs
@@ -155,14 +143,11 @@ namespace UnityEngine
         }
         internal static void Reset() { prefs = null; }
         public static void SetString(string key, string value) { Prefs[key] = value; }
-        public static void SetInt(string key, int value) { Prefs[key] = value; }
         public static void SetFloat(string key, float value) { Prefs[key] = value; }
         public static string GetString(string key, string def = "") { object v; return Prefs.TryGetValue(key, out v) && v is string ? (string)v : def; }
-        public static int GetInt(string key, int def = 0) { object v; return Prefs.TryGetValue(key, out v) && v is int ? (int)v : def; }
         public static float GetFloat(string key, float def = 0) { object v; return Prefs.TryGetValue(key, out v) && v is float ? (float)v : def; }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { Prefs.Remove(key); }
-        public static void DeleteAll() { Prefs.Clear(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -220,19 +205,12 @@ namespace UnityEngine
         }
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
         public static object FromJson(string json, Type t) { return JsonConvert.DeserializeObject(json, t, settings); }
-        public static void FromJsonOverwrite(string json, object o) { JsonConvert.PopulateObject(json, o, settings); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float h = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int l = 3) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
@@ -254,8 +232,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
     public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
@@ -265,13 +241,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public static Sprite Create(Texture2D tex, Rect rect, Vector2 pivot) { return new Sprite { texture = tex, rect = rect }; }
     }
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-    }
-    public class Shader : Object { public static Shader Find(string n) { return new Shader { name = n }; } }
     public class Font : Object { }
     public class GUISkin : Object { }
 }

@@ -13,10 +13,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; private set; }
         public Scene(string name) : this() { this.name = name; }
-        public bool isLoaded { get { return name != null; } }
-        public bool IsValid() { return name != null; }
-        public int buildIndex { get { return -1; } }
-        public GameObject[] GetRootGameObjects() { var n = name; return World.roots.Where(g => !g.dontDestroy && g.sceneName == n).ToArray(); }
     }
 
     public static class SceneManager
@@ -51,7 +47,6 @@ namespace UnityEngine.SceneManagement
             sceneUnloaded?.Invoke(new Scene(name));
             return true;
         }
-        public static AsyncOperation UnloadSceneAsync(string name) { UnloadScene(name); return new AsyncOperation { isDone = true, progress = 1 }; }
 
         /// <summary>Called at the start of each frame: the first pending load reaches 0.9, then activates when allowed.</summary>
         internal static void Process()

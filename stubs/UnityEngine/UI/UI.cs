@@ -19,17 +19,10 @@ namespace UnityEngine.UI
     {
         [SerializeField] protected Color m_Color = Color.white;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget = true;
-        public Material material { get; set; }
         public virtual Texture mainTexture { get { return null; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public virtual void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { color = target; }
     }
     public abstract class MaskableGraphic : Graphic { public bool maskable = true; }
 
@@ -38,12 +31,8 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
-        public FillMethod fillMethod;
-        public bool preserveAspect;
         float _fill = 1;
-        public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
         public override Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
     }
 
@@ -60,15 +49,7 @@ namespace UnityEngine.UI
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize = 14;
         public Font font;
-        public TextAnchor alignment;
-        public FontStyle fontStyle;
         public bool supportRichText = true;
-        public float lineSpacing = 1;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-        /// <summary>Each character is fontSize wide; lines are fontSize * lineSpacing high.</summary>
-        public float preferredWidth { get { float w = 0; foreach (var l in m_Text.Split('\n')) w = Math.Max(w, l.Length * fontSize); return w; } }
-        public float preferredHeight { get { return m_Text.Split('\n').Length * fontSize * lineSpacing; } }
     }
     public enum HorizontalWrapMode { Wrap, Overflow }
     public enum VerticalWrapMode { Truncate, Overflow }
@@ -91,9 +72,7 @@ namespace UnityEngine.UI
         public Graphic targetGraphic;
         public Transition transition = Transition.ColorTint;
         public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public Navigation navigation;
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-        public bool IsInteractable() { return m_Interactable; }
         public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerDown(PointerEventData e) { }
         public virtual void OnPointerUp(PointerEventData e) { }
@@ -144,10 +123,6 @@ namespace UnityEngine.UI
         public bool allowSwitchOff;
         internal List<Toggle> toggles = new List<Toggle>();
         internal void NotifyToggleOn(Toggle on) { foreach (var t in toggles.ToArray()) if (t != on && t.isOn) { bool s = allowSwitchOff; allowSwitchOff = true; t.isOn = false; allowSwitchOff = s; } }
-        public void SetAllTogglesOff() { bool s = allowSwitchOff; allowSwitchOff = true; foreach (var t in toggles.ToArray()) t.isOn = false; allowSwitchOff = s; }
-        public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
-        public IEnumerable<Toggle> ActiveToggles() { return toggles.FindAll(t => t.isOn); }
-        public void RegisterToggle(Toggle t) { if (!toggles.Contains(t)) toggles.Add(t); }
     }
 
     public class Slider : Selectable
@@ -161,7 +136,6 @@ namespace UnityEngine.UI
         public Direction direction;
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, false); } }
         public float value { get { return m_Value; } set { Set(value, true); } }
         public float normalizedValue
         {
@@ -185,7 +159,6 @@ namespace UnityEngine.UI
         float _v;
         public float value { get { return _v; } set { _v = Mathf.Clamp01(value); onValueChanged.Invoke(_v); } }
         public float size = 0.2f;
-        public int numberOfSteps;
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
@@ -196,8 +169,6 @@ namespace UnityEngine.UI
         public RectTransform viewport;
         public bool horizontal = true, vertical = true, inertia = true;
         public MovementType movementType = MovementType.Elastic;
-        public float elasticity = .1f, decelerationRate = .135f, scrollSensitivity = 1;
-        public Vector2 velocity;
         public Scrollbar horizontalScrollbar, verticalScrollbar;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
@@ -220,7 +191,6 @@ namespace UnityEngine.UI
             get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
             set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
         }
-        public void StopMovement() { velocity = Vector2.zero; }
         public virtual void OnBeginDrag(PointerEventData e) { }
         public virtual void OnDrag(PointerEventData e)
         {
@@ -235,21 +205,15 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
         public Text textComponent;
-        public Graphic placeholder;
-        public int characterLimit;
-        public ContentType contentType;
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public string text
         {
             get { return m_Text; }
             set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); }
         }
-        public bool isFocused { get; private set; }
     }
 
     public class Dropdown : Selectable
@@ -266,7 +230,6 @@ namespace UnityEngine.UI
         }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         public Text captionText;
-        public Image captionImage;
         public List<OptionData> options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
         [SerializeField] int m_Value;
@@ -276,39 +239,20 @@ namespace UnityEngine.UI
             set { value = Mathf.Clamp(value, 0, Math.Max(0, options.Count - 1)); if (m_Value == value) return; m_Value = value; RefreshShownValue(); onValueChanged.Invoke(value); }
         }
         public void RefreshShownValue() { if (captionText != null) captionText.text = options.Count > m_Value ? options[m_Value].text : ""; }
-        public void AddOptions(List<OptionData> o) { options.AddRange(o); RefreshShownValue(); }
-        public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
     }
 
     public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
-    public class RectMask2D : UIBehaviour { }
-    public class Outline : UIBehaviour { public Color effectColor; }
-    public class Shadow : UIBehaviour { public Color effectColor; }
 
     public class LayoutElement : UIBehaviour, ILayoutElement
     {
-        public bool ignoreLayout;
         public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
-        public int layoutPriority = 1;
     }
 
     public abstract class LayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
-        public virtual void SetLayoutHorizontal() { }
-        public virtual void SetLayoutVertical() { }
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
     }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-        public bool childForceExpandWidth = true, childForceExpandHeight = true, childControlWidth, childControlHeight;
-    }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
@@ -316,28 +260,6 @@ namespace UnityEngine.UI
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
-        public Corner startCorner;
-        public Axis startAxis;
-        public Constraint constraint;
-        public int constraintCount = 2;
-    }
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit, verticalFit;
-    }
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(720, 1280);
-        public float matchWidthOrHeight;
-    }
-    public class GraphicRaycaster : UIBehaviour { }
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform r) { }
-        public static void MarkLayoutForRebuild(RectTransform r) { }
     }
 }
 
@@ -358,42 +280,22 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public int sortingOrder;
-        public bool overrideSorting;
-        public float scaleFactor = 1;
         /// <summary>The screen (an overlay canvas covers it).</summary>
         public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
-        public Canvas rootCanvas { get { Canvas c = this; for (var t = transform.parent; t != null; t = t.parent) { var p = t.GetComponent<Canvas>(); if (p != null) c = p; } return c; } }
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
 
     public static class RectTransformUtility
     {
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            var p = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, 0));
-            localPoint = new Vector2(p.x, p.y);
-            return true;
-        }
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             worldPoint = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
             return true;
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            Vector2 l; ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out l);
-            return rect.rect.Contains(l);
         }
     }
 }

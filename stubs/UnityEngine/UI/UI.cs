@@ -57,12 +57,9 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1, fadeDuration = .1f }; } }
+        public Color disabledColor;
+        public static ColorBlock defaultColorBlock { get { return new ColorBlock { disabledColor = Color.gray }; } }
     }
-    [Serializable]
-    public struct Navigation { public enum Mode { None, Horizontal, Vertical, Automatic, Explicit } public Mode mode; }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
     {
@@ -127,13 +124,11 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
         [SerializeField] bool m_WholeNumbers;
-        public RectTransform fillRect, handleRect;
-        public Direction direction;
+        public RectTransform fillRect;
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
         public float value { get { return m_Value; } set { Set(value, true); } }
@@ -152,27 +147,16 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        float _v;
-        public float value { get { return _v; } set { _v = Mathf.Clamp01(value); onValueChanged.Invoke(_v); } }
-        public float size = 0.2f;
-    }
-
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true, vertical = true, inertia = true;
+        public bool horizontal = true, vertical = true;
         public MovementType movementType = MovementType.Elastic;
-        public Scrollbar horizontalScrollbar, verticalScrollbar;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 
-        RectTransform View { get { return viewport != null ? viewport : (RectTransform)transform; } }
+        RectTransform View { get { return (RectTransform)transform; } }
         float Range(int axis) { return content == null ? 0 : axis == 0 ? content.sizeDelta.x - View.sizeDelta.x : content.sizeDelta.y - View.sizeDelta.y; }
 
         /// <summary>0 shows the content's left (bottom) edge, 1 its right (top) edge; the content moves opposite.</summary>
@@ -246,7 +230,7 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour, ILayoutElement
     {
-        public float minWidth = -1, minHeight = -1, preferredWidth = -1, preferredHeight = -1, flexibleWidth = -1, flexibleHeight = -1;
+        public float minWidth = -1, minHeight = -1;
     }
 
     public abstract class LayoutGroup : UIBehaviour

@@ -47,7 +47,6 @@ namespace UnityEngine
             var g = new GameObject(src.name);
             map[src] = g;
             g.activeSelfField = src.activeSelfField;
-            g.tag = src.tag; g.layer = src.layer;
             if (src.transform.GetType() != typeof(Transform)) g.AttachInternal((Transform)Activator.CreateInstance(src.transform.GetType(), true));
             g.transform.CopyFrom(src.transform);
             map[src.transform] = g.transform;

@@ -67,7 +67,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public virtual Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -136,8 +135,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         internal bool isAsset;
         internal string sceneName;
-        public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }

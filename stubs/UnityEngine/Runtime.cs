@@ -13,7 +13,6 @@ namespace UnityEngine
 
     public interface ILogger
     {
-        bool logEnabled { get; set; }
         void Log(object message);
         void Log(string tag, object message);
         void LogWarning(string tag, object message);
@@ -24,7 +23,6 @@ namespace UnityEngine
 
     public class Logger : ILogger
     {
-        public bool logEnabled { get; set; } = true;
         public void Log(object message) { Debug.Write(LogType.Log, message); }
         public void Log(string tag, object message) { Debug.Write(LogType.Log, tag + ": " + message); }
         public void LogWarning(string tag, object message) { Debug.Write(LogType.Warning, tag + ": " + message); }
@@ -44,7 +42,6 @@ namespace UnityEngine
         public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace); }
         internal static void Write(LogType type, object message, string stack = "")
         {
-            if (!logger.logEnabled && type != LogType.Exception) return;
             var text = message == null ? "Null" : message.ToString();
             Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text + (type == LogType.Exception ? "\n" + stack : ""));
             Application.RaiseLog(text, stack ?? "", type);
@@ -68,8 +65,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static string version { get { return "1.0"; } }
-        public static bool isQuitting { get; private set; }
-        public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }

@@ -23,8 +23,7 @@ namespace UnityEngine.SceneManagement
         static List<LoadSceneMode> pendingModes = new List<LoadSceneMode>();
 
         public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event Events.UnityAction<Scene> sceneUnloaded;
-        internal static void ClearHandlers() { sceneLoaded = null; sceneUnloaded = null; }
+        internal static void ClearHandlers() { sceneLoaded = null; }
 
         public static int sceneCount { get { return Math.Max(1, loaded.Count); } }
         public static Scene GetActiveScene() { return new Scene(activeName); }
@@ -44,7 +43,6 @@ namespace UnityEngine.SceneManagement
         {
             foreach (var g in World.roots.Where(g => !g.dontDestroy && g.sceneName == name).ToArray()) World.DestroyNow(g);
             loaded.Remove(name);
-            sceneUnloaded?.Invoke(new Scene(name));
             return true;
         }
 

@@ -263,7 +263,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
@@ -271,9 +270,9 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
+            unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; }
+        internal static void Reset() { deltaTime = time = unscaledTime = 0; timeScale = 1; }
     }
 }

@@ -99,7 +99,6 @@ namespace UnityEngine.Purchasing
         readonly ProductCollection collection;
         readonly HashSet<string> inFlight = new HashSet<string>();
         readonly Dictionary<string, Product> unconfirmed = new Dictionary<string, Product>();
-        Action<Product> deferredListener; // kept; the stand-in has no Ask to Buy, so it is never called
 
         Store(IStoreListener listener, List<ProductDefinition> definitions)
         {
@@ -203,6 +202,6 @@ namespace UnityEngine.Purchasing
             if (callback != null) StoreHost.Later(() => callback(true));
         }
 
-        public void RegisterPurchaseDeferredListener(Action<Product> callback) { deferredListener = callback; }
+        public void RegisterPurchaseDeferredListener(Action<Product> callback) { } // no Ask to Buy here: never called back
     }
 }

@@ -27,11 +27,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Type type;
-        float _fill = 1;
         public override Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
     }
 
@@ -126,7 +122,6 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_MinValue, m_MaxValue = 1, m_Value;
-        [SerializeField] bool m_WholeNumbers;
         public RectTransform fillRect;
         public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
         public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
@@ -139,7 +134,6 @@ namespace UnityEngine.UI
         void Set(float v, bool send)
         {
             v = Mathf.Clamp(v, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.RoundToInt(v);
             if (v == m_Value) return;
             m_Value = v;
             if (send) onValueChanged.Invoke(v);

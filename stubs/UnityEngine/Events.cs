@@ -54,11 +54,9 @@ namespace UnityEngine.EventSystems
     }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem es) : base(es) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public InputButton button { get; set; }
     }
     public class EventSystem : UIBehaviour
     {

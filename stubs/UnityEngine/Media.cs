@@ -124,9 +124,6 @@ namespace UnityEngine
     }
     public class GUIStyleState { public Color textColor { get; set; } public Texture2D background { get; set; } }
     public class GUILayoutOption { }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
     /// <summary>IMGUI draws nothing here (no renderer); the host's pass (Host.OnGUI) reads the layout texts and presses a button.</summary>
     public static class GUI
@@ -136,7 +133,6 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static int depth { get; set; }
         public static void DrawTexture(Rect r, Texture t) { }
-        public static void DrawTexture(Rect r, Texture t, ScaleMode m) { }
         public static void Box(Rect r, string s) { }
         public static void Label(Rect r, string s) { }
         public static void Label(Rect r, string s, GUIStyle st) { }

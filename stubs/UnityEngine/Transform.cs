@@ -107,8 +107,6 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(.5f, .5f);
         public Vector2 pivot = new Vector2(.5f, .5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
 
         internal override void CopyFrom(Transform o)
         {

@@ -46,14 +46,11 @@ namespace UnityEngine.UI
         public Font font;
         public bool supportRichText = true;
     }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
 
     [Serializable]
     public struct ColorBlock
     {
         public Color disabledColor;
-        public static ColorBlock defaultColorBlock { get { return new ColorBlock { disabledColor = Color.gray }; } }
     }
 
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
@@ -63,7 +60,7 @@ namespace UnityEngine.UI
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public Graphic targetGraphic;
         public Transition transition = Transition.ColorTint;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
+        public ColorBlock colors = new ColorBlock { disabledColor = Color.gray };
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
         public virtual void OnPointerDown(PointerEventData e) { }
@@ -232,9 +229,6 @@ namespace UnityEngine.UI
     }
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
     }
@@ -251,8 +245,6 @@ namespace UnityEngine
         public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour

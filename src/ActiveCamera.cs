@@ -155,6 +155,9 @@ public class ActiveCamera : UnitygramBase
 		}
 
 		//スクリーンショットを撮ってScreenTextureを作っている。
+		if (preview_image != null) {
+			Destroy (preview_image);
+		}
 		preview_image = new Texture2D((int)num_width,(int)canvas.pixelRect.height, TextureFormat.RGB24, false);
 		//ReadPixelsで読み込む
 		preview_image.ReadPixels(new Rect((int)x, 0, (int)num_width, (int)canvas.pixelRect.height),0,0);
@@ -203,12 +206,12 @@ public class ActiveCamera : UnitygramBase
 		int year = DateTime.Now.Year;
 		int month = DateTime.Now.Month;
 		int day = DateTime.Now.Day;
-		string folder = year.ToString () + month.ToString () + day.ToString ();
+		string folder = year.ToString () + month.ToString ("00") + day.ToString ("00");
 		
 		int hour = DateTime.Now.Hour;
 		int minute = DateTime.Now.Minute;
 		int second = DateTime.Now.Second;
-		string name = hour.ToString () + minute.ToString () + second.ToString ();
+		string name = hour.ToString ("00") + minute.ToString ("00") + second.ToString ("00");
 		
 		File.WriteAllBytes (Application.persistentDataPath + "/../../../../Goes7Colle/" + folder + "_" + name + ".png", bytes);
 		

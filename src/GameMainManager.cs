@@ -81,10 +81,11 @@ public class GameMainManager : MonoBehaviour
 		}
 
 		//今日から過去30日間の期間を回す
-		// Whole days between the dates, so a month's end (now 3, last 28) still counts forward.
+		// Whole days between the dates, so a month's end (now 3, last 28) still counts forward; a
+		// save dated after today (the clock moved back) counts as today.
 		int day_diff = (DateTime.Now.Date - SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.Date).Days;
 		if (day_diff < 30) {
-			for (int i = day_diff; i >= 0; i--) {
+			for (int i = Math.Max(day_diff, 0); i >= 0; i--) {
 				DateTime day = SingletonMonoBehaviour<Core>.I.App.user.LastSaveDate.AddDays ((double)i);
 				AreaData area = AreaData.GetSelectDateAreaData(SingletonMonoBehaviour<Core>.I.App.GetIntDate(day.AddDays(WAIT_STEP * i))) [(int)SingletonMonoBehaviour<Core>.I.App.user.nowArea];
 				foreach (var inst in InstList.Select((inst, idx) => new {inst,idx})) {

@@ -100,11 +100,14 @@ public class InstallationCtrl : MonoBehaviour {
                         if (balloonInterval >= 0) {
                             balloonInterval -= Time.deltaTime;
                             if (balloonInterval <= 0) {
-                                string message = WordMessageData.GetSelectCharaRandamMessage(SingletonMonoBehaviour<Core>.I.App.nowDate, instData.chara.charaId).message;
-                                balloon.SetActive(true);
-                                balloon.Enter(message);
-                                balloonInterval = BALLOON_ACTIVE_INTERVAL;
-                                gaugeCtrl.SetGaugeActive(false);
+                                WordMessageData word = WordMessageData.GetSelectCharaRandamMessage(SingletonMonoBehaviour<Core>.I.App.nowDate, instData.chara.charaId);
+                                // A character with no line for this time of day shows no balloon.
+                                if (word != null) {
+                                    balloon.SetActive(true);
+                                    balloon.Enter(word.message);
+                                    balloonInterval = BALLOON_ACTIVE_INTERVAL;
+                                    gaugeCtrl.SetGaugeActive(false);
+                                }
                             }
                         }
                     }

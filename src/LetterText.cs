@@ -37,7 +37,7 @@ public class LetterText : MonoBehaviour {
 		if ( mIsPause ) {
 			// While paused, the start time moves forward each frame so that the reveal holds
 			// still.
-			mLastUpdateTime += Time.fixedDeltaTime;
+			mLastUpdateTime += Time.unscaledDeltaTime;
 		}
 
 		int currentCharCount;

@@ -28,6 +28,9 @@ public class PopupAnimation : MonoBehaviour {
 
 	public static bool finishanim;
 
+	// Set while this popup's finish animation runs, so the shared flag starts it only once.
+	private bool finishing;
+
 	private void Awake()
 	{
 		// Awake replaces any inspector value with 0.4 seconds.
@@ -37,19 +40,21 @@ public class PopupAnimation : MonoBehaviour {
 
 	private void Update()
 	{
-		if (finishanim) {
+		if (finishanim && !finishing) {
 			FinishAnimation();
 		}
 	}
 
 	void OnEnable()
 	{
+		finishing = false;
 		StartCoroutine(AnimationCoroutine(false));
 	}
 
 
 	private void FinishAnimation()
 	{
+		finishing = true;
 		StartCoroutine(AnimationCoroutine(true));
 	}
 
@@ -85,6 +90,7 @@ public class PopupAnimation : MonoBehaviour {
 
 		if(finish){
 			finishanim = false;
+			finishing = false;
 			finishgameobject.SetActive (false);
 		}
 				

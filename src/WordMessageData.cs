@@ -63,6 +63,10 @@ public class WordMessageData
 	{
         List<WordMessageData> workList = GetSelectCharaMessageList(chara_id).FindAll( x=>x.time_type == date );
 
+		if ( workList.Count == 0 ) {
+			return null;
+		}
+
 		WordMessageData wordMessageData = workList[UnityEngine.Random.Range( 0 , workList.Count )];
 
         return  wordMessageData;

@@ -22,6 +22,7 @@ public static class MainScenes
                 var balloon = spot.GetComponentInChildren<BalloonCtrl>(true);
                 balloon.openTween = ScriptableObject.CreateInstance<DoTweenControllerSetting>();
                 balloon.closeTween = ScriptableObject.CreateInstance<DoTweenControllerSetting>();
+                Get<LetterText>(balloon, "message").gameObject.AddComponent<Text>();
                 m.inst.Add(spot);
             }
             var item = Get<GameMainManager.DebugText>(m, "debugItem");

@@ -95,6 +95,11 @@ public class MainTests
             var line = Part<LetterText>(spot, "balloon/message");
             Assert.True(Host.FramesUntil(() => line.text != "", 40, 1f));
             Assert.Contains(line.text, WordMessageData.GetSelectCharaMessageList(Core.I.App.nowDate, 5).Select(x => x.message));
+            // paused from its start, the line's reveal holds still
+            line.SetText(line.text);
+            line.SetPause(true);
+            Host.Frames(30);
+            Assert.Equal("", Part<Text>(spot, "balloon/message").text);
 
             // the gauge fills over the event wait
             chara.appearTime = DateTime.Now.AddSeconds(-chara.eventWaitingTime / 2);
@@ -124,11 +129,28 @@ public class MainTests
     }
 
     [Fact]
-    public void MainSetsSpotsUpWhenLastSavedInThePreviousMonth()
+    public void MainSetsSpotsUpWhenLastSavedInThePreviousMonthOrAfterToday()
     {
-        // saved on the previous month's last day (set as main loads, after the change's own save)
-        using (OpenMain(null, () => Core.I.App.user.LastSaveDate = DateTime.Now.AddDays(-DateTime.Now.Day)))
-            Assert.True(Host.FramesUntil(() => Manager.inst.All(s => s.instData != null), 40));
+        // saved on the previous month's last day, or tomorrow (the clock moved back; set as main loads, after the change's own save)
+        foreach (var last in new[] { DateTime.Now.AddDays(-DateTime.Now.Day), DateTime.Now.AddDays(1) })
+            using (OpenMain(null, () => Core.I.App.user.LastSaveDate = last))
+                Assert.True(Host.FramesUntil(() => Manager.inst.All(s => s.instData != null), 40));
+    }
+
+    [Fact]
+    public void CharacterWithNoLineForTheTimeOfDayShowsNoBalloon()
+    {
+        using (OpenMain(u =>
+        {
+            var c = Slot(u, 0, 0).chara;
+            c.charaId = 0; c.evenetId = 1; c.isAppear = true; c.appearTime = DateTime.Now; c.eventWaitingTime = 300;
+        }))
+        {
+            // character 0's three lines are the table's first rows
+            Core.I.App.WordMessageDb.deleteRecord(0, 3);
+            Host.Frames(60, 1f);
+            Assert.False(Shown(Manager.inst[0], "balloon"));
+        }
     }
 
     [Fact]

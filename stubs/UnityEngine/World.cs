@@ -263,14 +263,14 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         internal static void Advance(float dt)
         {
-            unscaledTime += dt;
+            unscaledTime += dt; unscaledDeltaTime = dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
-        internal static void Reset() { deltaTime = time = unscaledTime = 0; timeScale = 1; }
+        internal static void Reset() { deltaTime = time = unscaledTime = unscaledDeltaTime = 0; timeScale = 1; }
     }
 }

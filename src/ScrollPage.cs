@@ -165,14 +165,13 @@ public class ScrollPage : ScrollRect {
 		
 		base.OnEndDrag(eventData);
 		
-		targetPosition = FindSnapPosition();
-	
-				
 		// A release more than magine pixels from the start (30, set in Awake) counts as a flick
-		// and turns one page.
+		// and turns one page from the page the drag began on; a shorter one snaps to the nearest.
 		if (Mathf.Abs (finishx - startx) > magine) {
 
 			Flick();
+		} else {
+			targetPosition = FindSnapPosition();
 		}
 		
 		isDrag = false;

@@ -17,6 +17,9 @@ public static class CameraScenes
             var mode = Host.Child<CharaMoveMode>(c);
             mode.character = chara;
             mode.mainscene05 = c.mainscene;
+            var popup = mode.charamove08.AddComponent<PopupAnimation>();
+            Set(popup, "rectTransform", mode.charamove08.AddComponent<RectTransform>());
+            Set(popup, "finishgameobject", mode.charamove08);
             mode.charamove08.SetActive(false);
             mode.charamove09.SetActive(false);
             var scale = Host.Child<CharaScaleChanger>(c);

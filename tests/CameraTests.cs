@@ -43,6 +43,8 @@ public class CameraTests
             cam.SavePic();
             var folder = Path.Combine(w.Dir, "p", "Goes7Colle");
             Assert.True(Host.FramesUntil(() => Directory.GetFiles(folder, "*.png").Length == 1, 5));
+            // named by date and time, each part two digits
+            Assert.Matches(@"^20\d{6}_\d{6}\.png$", Path.GetFileName(Directory.GetFiles(folder)[0]));
             var png = new Texture2D(1, 1);
             png.LoadImage(System.IO.File.ReadAllBytes(Directory.GetFiles(folder)[0]));
             Assert.Equal(new[] { shot.width, shot.height }, new[] { png.width, png.height });
@@ -69,13 +71,25 @@ public class CameraTests
             Assert.Equal("THU_TSU_PA_B", thumb.GetComponent<RawImage>().texture.name);
             poses.Thumbnailbutton(thumb);
             Assert.Same(pose, poses.character.texture);
+            // a flick of more than half a page from page 0 turns one page
+            var scroll = Object.FindObjectOfType<ScrollPage>();
+            scroll.content.sizeDelta = new Vector2(300, 0);
+            scroll.OnBeginDrag(new PointerEventData(null) { position = new Vector2(300, 0) });
+            scroll.OnDrag(new PointerEventData(null) { delta = new Vector2(-75, 0) });
+            scroll.OnEndDrag(new PointerEventData(null) { position = new Vector2(100, 0) });
+            Assert.Equal(1, scroll.pagestate);
 
             // the character: move mode, drag, flip, scale (flip kept), OK
             var mode = Object.FindObjectOfType<CharaMoveMode>();
             var chara = mode.character.rectTransform;
             mode.CharaMove05Button();
+            Host.Frames(15);
             mode.CharaMove08Button();
             Assert.True(mode.charamove09.activeSelf);
+            // the mode popup shrinks along its curve (1 to 0 over 1 s) for 0.4 s, then hides
+            Host.Frames(9);
+            Assert.InRange(mode.charamove08.transform.localScale.x, .65f, .8f);
+            Assert.True(Host.FramesUntil(() => !mode.charamove08.activeSelf, 10));
             System.Action<float> drag = dx => Object.FindObjectOfType<CharaMoveProcess>().OnDrag(new PointerEventData(null) { delta = new Vector2(dx, 0) });
             drag(100);
             Assert.Equal(50f, chara.localPosition.x);

@@ -139,6 +139,28 @@ public class UiTests
         }
     }
 
+    [Fact]
+    public void WindowsWithoutTweensOpenWithTheirScrollsAndCloseAtOnce()
+    {
+        using (var w = Open("SceneUITest", () => Host.Blank<Canvas>(c => c.gameObject.name = "UICanvas")))
+        {
+            var yn = UI_Dialog.OpenDialog(Dialog<UI_DialogYesNo>(UI_WindowController.Type.YesNo, d =>
+            {
+                var wc = d.GetComponent<UI_WindowController>();
+                wc.prefabWindow.openTween = wc.prefabWindow.closeTween = null;
+                Host.Child<ScrollRect>(wc.contents.transform);
+            }));
+            int opened = 0;
+            yn.GetComponent<UI_WindowController>().onOpened = () => opened++;
+            Host.Frame();
+            Assert.True(yn.GetComponentInChildren<ScrollRect>().enabled);
+            Assert.Equal(1, opened);
+            Win(yn).buttonYes.OnPointerClick(null);
+            Host.Frame();
+            Assert.True(yn == null);
+        }
+    }
+
     /// <summary>The rows the pooled items of a scroll view show (their names are "Item n").</summary>
     static int[] Rows(ScrollRect sr) { return sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => int.Parse(t.name.Substring(4))).OrderBy(i => i).ToArray(); }
     static string Label(ScrollRect sr, string item) { return sr.content.Find(item).GetComponentInChildren<Text>().text; }

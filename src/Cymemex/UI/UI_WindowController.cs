@@ -168,7 +168,7 @@ namespace Cymemex.UI
 			//
 			//=================
 			//scrollStop
-			if(openingScrollStop)
+			if(openingScrollStop && uiWindow.openTween != null)
 			{
 				foreach(var scroll in this.GetComponentsInChildren<ScrollRect>())
 				{
@@ -213,6 +213,11 @@ namespace Cymemex.UI
 				tween.Initialize(uiWindow.openTween);
 				tween.Play();
 			}
+			else if(onOpened != null)
+			{
+				// 出現完了
+				onOpened.Invoke();
+			}
 
 		}
 
@@ -255,6 +260,10 @@ namespace Cymemex.UI
 							}
 						});
 				tween.Play();
+			}
+			else if(onClose != null)
+			{
+				onClose.Invoke();
 			}
 		}
 

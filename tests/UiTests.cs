@@ -213,6 +213,27 @@ public class UiTests
     }
 
     [Fact]
+    public void ShortScrollViewsSnapOnOnePage()
+    {
+        using (var w = Open("SceneUITest"))
+        {
+            // one page, not looping: setting it and a swipe both snap to its start
+            var one = Host.Blank<UI_ScrollExt>(s => { Scroll(s, true, 1, 3, new Vector2(100, 100)); s.gameObject.AddComponent<UI_ScrollPageSnap>(); });
+            Host.Frame();
+            one.OnChanged = (i, o) => o.name = "Item " + i;
+            one.Initialize(1);
+            var snap = one.GetComponent<UI_ScrollPageSnap>();
+            Assert.Equal(0f, snap.SetNextPos(0));
+            var e = new PointerEventData(null) { position = new Vector2(50, 50) };
+            snap.OnBeginDrag(e);
+            e.position = new Vector2(20, 50);
+            snap.OnEndDrag(e);
+            Host.Frames(3);
+            Assert.Equal(0f, one.GetComponent<ScrollRect>().content.anchoredPosition.x);
+        }
+    }
+
+    [Fact]
     public void ControlsAnswerPressesDragsStepsAndTyping()
     {
         using (var w = Open("SceneUITest"))

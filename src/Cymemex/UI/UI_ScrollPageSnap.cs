@@ -295,7 +295,7 @@ namespace Cymemex.UI
 			}
 			else
 			{
-				nextPos = Mathf.Clamp01((float)aIndex / (float)contentsNum);
+				nextPos = Mathf.Clamp01((float)aIndex / (float)Mathf.Max(contentsNum, 1));
 			}
 		}
 
@@ -313,7 +313,7 @@ namespace Cymemex.UI
 			}
 			else
 			{
-				nextPos = Mathf.Clamp01((float)pos / (float)contentsNum);
+				nextPos = Mathf.Clamp01((float)pos / (float)Mathf.Max(contentsNum, 1));
 			}
 
 			return nextPos;

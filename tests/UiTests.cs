@@ -213,7 +213,7 @@ public class UiTests
     }
 
     [Fact]
-    public void ShortScrollViewsSnapOnOnePage()
+    public void ShortScrollViewsSnapOnOnePageAndLoopTwoItems()
     {
         using (var w = Open("SceneUITest"))
         {
@@ -230,6 +230,18 @@ public class UiTests
             snap.OnEndDrag(e);
             Host.Frames(3);
             Assert.Equal(0f, one.GetComponent<ScrollRect>().content.anchoredPosition.x);
+
+            // looping: no items make no copies; two items fill three copies, and one scrolled out steps on by all three
+            var loop = Host.Blank<UI_ScrollExt>(s => { Scroll(s, true, 1, 3, new Vector2(100, 100)); s.isLoop = true; });
+            Host.Frame();
+            loop.OnChanged = (i, o) => o.name = "Item " + i;
+            var sr = loop.GetComponent<ScrollRect>();
+            loop.Initialize(0);
+            Assert.Empty(Rows(sr));
+            loop.Initialize(2);
+            sr.horizontalNormalizedPosition = 1.6f;
+            Assert.Equal(new[] { 150f, 250, 350 }, sr.content.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => ((RectTransform)t).anchoredPosition.x).OrderBy(x => x));
+            Assert.Equal(new[] { 0, 1, 1 }, Rows(sr));
         }
     }
 

@@ -107,9 +107,9 @@ namespace Cymemex.UI
 			// Only as many copies as fit in view are made, for example ColNum 2 times RowNum 4
 			// gives 8.
 			int num = Mathf.Min(ColNum * RowNum, ItemNum);
-			// A looping list gets at least MIN_COUNT copies even for fewer items. Reload then
-			// shows indices modulo ItemNum, so 2 items across 3 copies show 0, 1, 0.
-			if (num < MIN_COUNT && isLoop) {
+			// A looping list with items gets at least MIN_COUNT copies even for fewer items. Reload
+			// then shows indices modulo ItemNum, so 2 items across 3 copies show 0, 1, 0.
+			if (num > 0 && num < MIN_COUNT && isLoop) {
 				num = MIN_COUNT;
 				items = new Item[num];
 				for(int i=0; i<num; i++) {
@@ -251,7 +251,7 @@ namespace Cymemex.UI
 				float a = items[i].rect.anchoredPosition.x + scrollRect.content.anchoredPosition.x;
 				if( isLoop ) {
 					if( ItemNum < MIN_COUNT ) {
-						int num = ItemNum;
+						int num = items.Length;
 						// More than one cell past the left edge: the copy jumps a whole pool
 						// forward to the far side. Past width plus one cell on the right, it jumps
 						// back.

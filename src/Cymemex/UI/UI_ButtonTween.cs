@@ -113,12 +113,12 @@ namespace Cymemex.UI
 		}
 
 		/// <summary>
-		/// Plays the release tween only if the pointer is still inside. If it left, OnPointerExit
-		/// has already played it.
+		/// Plays the release tween only if the press played its tween and the pointer is still
+		/// inside. If it left, OnPointerExit has already played it.
 		/// </summary>
 		public void OnPointerUp(PointerEventData eventData)
 		{
-			if (this.onEnter)
+			if (this.onDown && this.onEnter)
 			{
 				if (this.buttonDown != null) {
 					this.buttonDown.Pause();

@@ -46,6 +46,11 @@ namespace Cymemex.UI
 			}
 		}
 
+		void OnDestroy()
+		{
+			dialogs.Remove(this);
+		}
+
 		public static UI_Dialog GetTopDialog()
 		{
 			if (dialogs.Count > 0)

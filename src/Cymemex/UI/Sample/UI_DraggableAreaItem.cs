@@ -98,7 +98,7 @@ namespace Cymemex.UI.Sample {
 					
 					this.enterObject = other.gameObject;
 					
-				} else {
+				} else if (this.enterObject == other.gameObject) {
 					
 					// このオブジェクトの左端が、
 					// 衝突したオブジェクトの左端より

@@ -64,7 +64,7 @@ public class TutorialCtrl : SingletonMonoBehaviour<TutorialCtrl>
                 {
                     // An empty or negative wait leaves the tutorial stalled, because PlayNext is
                     // never called.
-                    float sec = System.Convert.ToSingle(time);
+                    float sec = System.Convert.ToSingle(time, System.Globalization.CultureInfo.InvariantCulture);
                     if (sec >= 0f)
                     {
                         StartCoroutine( Wait(sec) );

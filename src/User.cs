@@ -15,7 +15,7 @@ public class User
 
     /// <summary>
     /// DateTime is stored as text, because JsonUtility cannot serialize it. The text uses the
-    /// current culture's format, so parsing a save under a different culture can fail.
+    /// invariant culture's format, so a save reads back whatever the device's culture.
     /// </summary>
     [Serializable]
     public struct DateTimeEx : ISerializationCallbackReceiver
@@ -25,12 +25,12 @@ public class User
 
         public void OnBeforeSerialize()
         {
-            dateTimeText = dateTime.ToString();
+            dateTimeText = dateTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public void OnAfterDeserialize()
         {
-            dateTime = DateTime.Parse(dateTimeText);
+            dateTime = DateTime.Parse(dateTimeText, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using File = System.IO.File;
 using System.Linq;
@@ -87,6 +88,15 @@ public class CoreTests
             Assert.False(fresh.IsTutorialComp);
             Assert.Equal(0, fresh.PointData.freePayPoint);
             Assert.Equal(-1, fresh.GetNowAreaInstList()[2].item.itemId);
+
+            // written under one regional format, read under another
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            u.Save();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            var loaded = User.Load();
+            CultureInfo.CurrentCulture = culture;
+            Assert.Equal(u.LastSaveDate.ToString("s"), loaded.LastSaveDate.ToString("s"));
 
             u.Delete();
             Assert.False(File.Exists(SaveFile(w)) || PlayerPrefs.HasKey(BackupKey));

@@ -57,6 +57,7 @@ public class FrameworkTests
             file.Save("data.bin", new byte[] { 1, 2, 3 });
             Assert.Equal(new byte[] { 1, 2, 3 }, file.Load("data.bin"));
             Assert.True(System.IO.File.Exists(Path.Combine(Application.persistentDataPath, "data.bin")));
+            Assert.True(file.FileCheck("data.bin"));
             file.Delete("data.bin");
             Assert.Null(file.Load("data.bin"));
             var tmp = file.SaveTemporary("shot.png", new byte[] { 9 });

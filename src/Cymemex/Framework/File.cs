@@ -14,20 +14,19 @@ namespace Cymemex.Framework
         public bool FileCheck(string fileName)
         {
             string path = Application.persistentDataPath;
-            // This builds a DirectoryInfo, so it reports whether a directory exists, not a file.
-            DirectoryInfo dir = new DirectoryInfo(path + "/" + fileName);
-            return dir.Exists;
+            FileInfo file = new FileInfo(path + "/" + fileName);
+            return file.Exists;
         }
 
         public void Save(string fileName, byte[] data)
         {
             string path = Application.persistentDataPath;
             string filename = path + "/" + fileName;
-            // Create mode truncates an existing file. An exception here leaves the stream
-            // unclosed.
-            FileStream file = System.IO.File.Open(filename, FileMode.Create);
-            file.Write (data, 0, data.Length);
-            file.Close();
+            // Create mode truncates an existing file.
+            using (FileStream file = System.IO.File.Open(filename, FileMode.Create))
+            {
+                file.Write (data, 0, data.Length);
+            }
         }
 
         public void SaveText(string fileName, string text)
@@ -85,9 +84,10 @@ namespace Cymemex.Framework
         {
             string path = Application.temporaryCachePath;
             string filename = path + "/" + fileName;
-            FileStream file = System.IO.File.Open(filename, FileMode.Create);
-            file.Write(data, 0, data.Length);
-            file.Close();
+            using (FileStream file = System.IO.File.Open(filename, FileMode.Create))
+            {
+                file.Write(data, 0, data.Length);
+            }
 
             // The returned full path points into the cache directory, which the OS may clear.
             return filename;

@@ -112,6 +112,12 @@ public class FrameworkTests
         using (var server = new LocalServer((req, body) => { byte[] b; return files.TryGetValue(req.Url.AbsolutePath, out b) ? b : null; }))
         {
             var abm = Core.I.assetBundleManager;
+            int ended = 0;
+            System.Collections.IEnumerator Load(string name) { yield return abm.LoadAssetBundle(name); ended++; }
+            AssetBundleManager.AssetPath.BaseUrl = server.Url + "none/";   // no manifest there: both loads end without it
+            Core.I.StartCoroutine(Load("chara"));
+            Core.I.StartCoroutine(Load("bg"));
+            Assert.True(LocalServer.Wait(() => ended == 2));
             AssetBundleManager.AssetPath.BaseUrl = server.Url;
             Core.I.StartCoroutine(abm.LoadAssetBundleManifest());
             Assert.True(LocalServer.Wait(() => abm.assetBundleManifest != null));
@@ -119,6 +125,8 @@ public class FrameworkTests
             abm.ReserveAssetBundle("chara", 100);
             abm.ReserveAssetBundle("bg", 300, true);
             Core.I.StartCoroutine(abm.LoadAllReserveAssetBundles());
+            abm.ReserveAssetBundle("chara", 100);   // again while it downloads
+            Assert.Equal(2, abm.CountAssetBundle(State.Loading));
             Assert.True(LocalServer.Wait(() => abm.CountAssetBundle(State.Loaded) == 2));
             Assert.Equal(1f, abm.DownLoadAssetBundleProgress());
             Assert.Equal("キャラ", abm.GetAsset<TextAsset>("chara", "chara_000").text);

@@ -96,8 +96,7 @@ namespace Cymemex.Framework
                 }
                 else
                 {
-                    // On failure the manifest stays null, and callers waiting in LoadAssetBundle
-                    // keep waiting until a later load succeeds.
+                    // On failure the manifest stays null, and LoadAssetBundle gives up on it.
                     Debug.logger.LogError(GetType().FullName, www.url + " / " + www.error);
 
                     IsLoadingManifest = false;
@@ -119,8 +118,10 @@ namespace Cymemex.Framework
                 }
                 else
                 {
-                    yield return new WaitWhile(() => assetBundleManifest == null);
+                    yield return new WaitWhile(() => IsLoadingManifest);
                 }
+
+                if (assetBundleManifest == null) yield break;
             }
 
             var hash = assetBundleManifest.GetAssetBundleHash(assetName);
@@ -206,9 +207,9 @@ namespace Cymemex.Framework
             {
                 var data = assetBundleList[assetBundleName];
 
-                // A Loaded bundle is left as it is, so reserving it again never triggers another
-                // download.
-                if (data.state == AssetBundleData.State.Loaded) return;
+                // A Loaded or Loading bundle is left as it is, so reserving it again never triggers
+                // another download.
+                if (data.state == AssetBundleData.State.Loaded || data.state == AssetBundleData.State.Loading) return;
 
                 data.state = AssetBundleData.State.Reserve;
                 data.permanent = permanent;

@@ -148,6 +148,9 @@ public class CoreTests
             SoundManager.I.PlayLoopSe(MST_SOUND.ROW.SE_004);
             Assert.True(Core.I.LoopSe.source.clip == loop && Core.I.LoopSe.source.isPlaying);
             Assert.Equal(-36f, level("SeVolume"), 3);
+            Core.I.Se.Mute(true);   // the loop shares the effects' level, so it stays down
+            SoundManager.I.PlayLoopSe(MST_SOUND.ROW.SE_004);
+            Assert.Equal(-80f, level("SeVolume"), 3);
 
             SoundManager.I.StopBgm();
             Host.Frames(15);
@@ -155,6 +158,12 @@ public class CoreTests
             Assert.True(Core.I.Bgm.source.isPlaying);
             Assert.True(Host.FramesUntil(() => !Core.I.Bgm.source.isPlaying, 20));
             Assert.Equal(-80f, level("BgmVolume"), 3);
+
+            SoundManager.I.PlayBgm(MST_SOUND.ROW.BGM_000);   // stopped while muted, it stays stopped when unmuted
+            SoundManager.I.MuteBgm(true);
+            SoundManager.I.StopBgm();
+            SoundManager.I.MuteBgm(false);
+            Assert.False(Core.I.Bgm.source.isPlaying);
         }
     }
 

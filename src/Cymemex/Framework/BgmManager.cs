@@ -63,9 +63,13 @@ namespace Cymemex.Framework
             {
                 if (Fade == null)
                 {
-                    // Stop while muted ends nothing, and the clip keeps playing silently.
                     Fade = StartCoroutine(FadeOut(1.0f));
                 }
+            }
+            else
+            {
+                // Muted, there is nothing to fade, so the source stops at once.
+                source.Stop();
             }
         }
 
@@ -102,10 +106,11 @@ namespace Cymemex.Framework
             {
                 StopCoroutine(Fade);
                 Fade = null;
+                // The fade was a Stop, so the source stops here in its place.
+                source.Stop();
             }
 
-            // -80 dB is used as silence. Muting also cancels a running fade, which then never
-            // calls source.Stop.
+            // -80 dB is used as silence.
             source.outputAudioMixerGroup.audioMixer.SetFloat("BgmVolume", (p) ? -80.0f : nowVolume);
 
             mute = p;

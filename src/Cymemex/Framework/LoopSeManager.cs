@@ -46,7 +46,8 @@ namespace Cymemex.Framework
                 Fade = null;
             }
 
-            if (mute == false)
+            // The level is shared, so SeManager's mute holds it down too.
+            if (mute == false && Core.I.Se.mute == false)
             {
                 source.outputAudioMixerGroup.audioMixer.SetFloat("SeVolume", nowVolume);
             }
@@ -77,7 +78,7 @@ namespace Cymemex.Framework
 
         public void UpdateVolume()
         {
-            source.outputAudioMixerGroup.audioMixer.SetFloat("SeVolume", (mute) ? -80.0f : nowVolume);
+            source.outputAudioMixerGroup.audioMixer.SetFloat("SeVolume", (mute || Core.I.Se.mute) ? -80.0f : nowVolume);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Cymemex.Framework
         public AudioSource baseSource { get; set; }
         public AudioSource[] sources { get; set; }
 
-        bool mute;
+        public bool mute { get; private set; }
         Coroutine Fade;
         float defaultVolume;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Cymemex.Framework;
@@ -34,6 +35,11 @@ public class BootTests
             Assert.NotNull(SoundManager.I);
             Assert.NotNull(AdfurikunManager.I);
             Assert.NotNull(Object.FindObjectOfType<SplashManager>());
+
+            var culture = CultureInfo.CurrentCulture;   // a device writing decimals with a comma reads the table's dots
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(new Vector3(-0.5f, 1.5f, 0f), AppMain.StringToVecto3("(-0.5, 1.5, 0.0)")); }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -244,13 +245,13 @@ namespace Cymemex.Framework
         }
 
         /// <summary>
-        /// Expects the Vector3.ToString form "(x, y, z)". The parentheses are stripped and
-        /// float.Parse runs with the current culture.
+        /// Expects the Vector3.ToString form "(x, y, z)", with dots for decimals. The parentheses are
+        /// stripped and float.Parse runs with the invariant culture.
         /// </summary>
         public static Vector3 StringToVecto3(string str)
         {
             string[] dim = str.Split(',');
-            Vector3 vec = new Vector3(float.Parse(dim[0].Replace("(", string.Empty)), float.Parse(dim[1]), float.Parse(dim[2].Replace(")", string.Empty)));
+            Vector3 vec = new Vector3(float.Parse(dim[0].Replace("(", string.Empty), CultureInfo.InvariantCulture), float.Parse(dim[1], CultureInfo.InvariantCulture), float.Parse(dim[2].Replace(")", string.Empty), CultureInfo.InvariantCulture));
             return vec;
         }
     }

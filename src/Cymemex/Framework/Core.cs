@@ -226,7 +226,7 @@ namespace Cymemex.Framework
 
         /// <summary>
         /// Stopping partway can leave the transition closed and the loading UI shown. Only the
-        /// touch guard and the coroutine handle are reset.
+        /// touch guard, the change flags and the coroutine handle are reset.
         /// </summary>
         public void StopChangeScene()
         {
@@ -234,6 +234,8 @@ namespace Cymemex.Framework
             {
                 StopCoroutine(coChangeScene);
                 touchGurad.SetActive(false);
+                isChangeScene = false;
+                isBackScene = false;
             }
             coChangeScene = null;
         }

@@ -210,8 +210,8 @@ public class Db
 	*/
 	public bool setInt(int r, int c, int val)
 	{
-		// The column check allows c == Field.Length, one past the OID column.
-		if (0 <= r && r < Count && 0 <= c && c <= Field.Length)
+		// The column check allows the OID column, the last of Field.
+		if (0 <= r && r < Count && 0 <= c && c < Field.Length)
 		{
 			Data[r][c].mInt = val;
 			return true;
@@ -224,7 +224,7 @@ public class Db
 	*/
 	public bool setStr(int r, int c, string str)
 	{
-		if (0 <= r && r < Count && 0 <= c && c <= Field.Length && Field[c] == DB_FIELD_STRING)
+		if (0 <= r && r < Count && 0 <= c && c < Field.Length && Field[c] == DB_FIELD_STRING)
 		{
 			Data[r][c].mStr = str;
 			return true;

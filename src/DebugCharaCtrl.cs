@@ -60,13 +60,13 @@ public class DebugCharaCtrl : MonoBehaviour
 
     public void OnFavorabilityLabelChanged()
     {
-        // Convert.ToInt32 throws on text that is not a number.
-        favorability_num = System.Convert.ToInt32(favorability.text);
+        // Text that is not a number, such as a cleared field, counts as 0.
+        int.TryParse(favorability.text, out favorability_num);
     }
 
     public void OnTalkLabelChanged()
     {
-        talk_num = System.Convert.ToInt32(talk.text);
+        int.TryParse(talk.text, out talk_num);
     }
 
     public void OnFavorabilitySubmitBtn()

@@ -60,19 +60,20 @@ public class DebugWaitTimeCtrl : MonoBehaviour
 
     public void OnTimeLabelChanged()
     {
+        int num;
         switch (type)
         {
             case Type.Wait:
-                // Only whole numbers are accepted, and text that is not a number throws. Zero or
-                // less becomes 1 so the time is never zero.
-                DebugManager.DebugWaitTime.DebugTime = System.Convert.ToInt32(time.text);
+                // Only whole numbers are accepted; other text, such as a cleared field, counts as
+                // 0. Zero or less becomes 1 so the time is never zero.
+                DebugManager.DebugWaitTime.DebugTime = int.TryParse(time.text, out num) ? num : 0;
                 if (DebugManager.DebugWaitTime.DebugTime <= 0.0f)
                 {
                     DebugManager.DebugWaitTime.DebugTime = 1.0f;
                 }
                 break;
             case Type.Appear:
-                DebugManager.DebugAppearTime.DebugTime = System.Convert.ToInt32(time.text);
+                DebugManager.DebugAppearTime.DebugTime = int.TryParse(time.text, out num) ? num : 0;
                 if (DebugManager.DebugAppearTime.DebugTime <= 0.0f)
                 {
                     DebugManager.DebugAppearTime.DebugTime = 1.0f;

@@ -67,9 +67,8 @@ public class ScrollBase : MonoBehaviour {
 			SoundManager.I.PlaySe (MST_SOUND.ROW.SE_000);
 			scrExH.SetScrollToIndex (scrSnap.GetIndex () + 1, true);
 		} else {
-			// This only checks against maxPageNum, so it allows one step past the last index
-			// (maxPageNum - 1).
-			if (scrSnap.GetIndex () < maxPageNum) {
+			// The last index is maxPageNum - 1.
+			if (scrSnap.GetIndex () < maxPageNum - 1) {
 				SoundManager.I.PlaySe (MST_SOUND.ROW.SE_000);
 				scrExH.SetScrollToIndex (scrSnap.GetIndex () + 1, true);
 			} 

@@ -43,10 +43,11 @@ public class CameraTests
             cam.SavePic();
             var folder = Path.Combine(w.Dir, "p", "Goes7Colle");
             Assert.True(Host.FramesUntil(() => Directory.GetFiles(folder, "*.png").Length == 1, 5));
+            var saved = Directory.GetFiles(folder)[0];
             // named by date and time, each part two digits
-            Assert.Matches(@"^20\d{6}_\d{6}\.png$", Path.GetFileName(Directory.GetFiles(folder)[0]));
+            Assert.Matches(@"^20\d{6}_\d{6}\.png$", Path.GetFileName(saved));
             var png = new Texture2D(1, 1);
-            png.LoadImage(System.IO.File.ReadAllBytes(Directory.GetFiles(folder)[0]));
+            png.LoadImage(System.IO.File.ReadAllBytes(saved));
             Assert.Equal(new[] { shot.width, shot.height }, new[] { png.width, png.height });
             Assert.Equal(shot.GetPixel(3, 3), png.GetPixel(3, 3));
             Assert.False(cam.fakepreview.gameObject.activeSelf);
@@ -66,13 +67,13 @@ public class CameraTests
 
             // pose thumbnails: four pages for character 0; a tap on one changes the character's pose
             var poses = Object.FindObjectOfType<ThumbnailChanger>();
-            Assert.Equal(4, Object.FindObjectOfType<ScrollPage>().horizontalPages);
+            var scroll = Object.FindObjectOfType<ScrollPage>();
+            Assert.Equal(4, scroll.horizontalPages);
             var thumb = poses.content.transform.Find("page1/thumbnail2/thumbnail").gameObject;
             Assert.Equal("THU_TSU_PA_B", thumb.GetComponent<RawImage>().texture.name);
             poses.Thumbnailbutton(thumb);
             Assert.Same(pose, poses.character.texture);
             // a flick of more than half a page from page 0 turns one page
-            var scroll = Object.FindObjectOfType<ScrollPage>();
             scroll.content.sizeDelta = new Vector2(300, 0);
             scroll.OnBeginDrag(new PointerEventData(null) { position = new Vector2(300, 0) });
             scroll.OnDrag(new PointerEventData(null) { delta = new Vector2(-75, 0) });
